@@ -1,0 +1,271 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Text;
+using System.Windows.Forms;
+using Microsoft.VisualBasic.FileIO;
+
+namespace WebBrowser
+{
+    /// <summary>
+    /// ログManagerクラス
+    /// </summary>
+    public class LogManager
+    {
+        /// <summary>
+        /// SiteDataTable_Hompeフィールド
+        /// </summary>
+        Hashtable SiteDataTable_Hompe = new Hashtable();
+        /// <summary>
+        /// SiteDataTable_Uploadフィールド
+        /// </summary>
+        Hashtable SiteDataTable_Upload = new Hashtable();
+        /// <summary>
+        /// インスタンスです。
+        /// </summary>
+        private LogManager log = GetInstance();
+        /// <summary>
+        /// 環境情報モジュール
+        /// </summary>
+        private Config config = Config.GetInstance();
+        /// <summary>
+        /// プライベートコンストラクタです。
+        /// </summary>
+        private LogManager()
+        {
+        }
+        /// <summary>
+        /// インスタンス取得
+        /// </summary>
+        /// <returns>設定インスタンス</returns>
+        public static LogManager GetInstance()
+        {
+            // A single shared instance. The site tables are filled only by LoadOldData, by
+            // Reflesh, or by Save.
+            return LogManager.instance;
+        }
+        /// <summary>
+        /// GetHompeDate
+        /// </summary>
+        /// <param name="SiteID">サイトID</param>
+        /// <returns>結果です。</returns>
+        public string GetHompeDate(string SiteID)
+        {
+            // Returns "なし" when there is no entry or the entry is empty; otherwise it returns at
+            // most the first 25 characters.
+            string str = (string)this.SiteDataTable_Hompe[SiteID];
+            if (str == null || "".Equals(str))
+            {
+                return "なし";
+            }
+            // This only shortens the text for display; the stored value keeps its full length.
+            if (str.Length > 25)
+            {
+                str = str.Substring(0, 25);
+            }
+            return str;
+        }
+        /// <summary>
+        /// GetUploadDate
+        /// </summary>
+        /// <param name="SiteID">サイトID</param>
+        /// <returns>結果です。</returns>
+        public string GetUploadDate(string SiteID)
+        {
+            string str = (string)this.SiteDataTable_Upload[SiteID];
+            if (str == null || "".Equals(str))
+            {
+                return "なし";
+            }
+            // Same 25 character limit as GetHompeDate.
+            if (str.Length > 25)
+            {
+                str = str.Substring(0, 25);
+            }
+            return str;
+        }
+        /// <summary>
+        /// Reflesh
+        /// </summary>
+        public void Reflesh()
+        {
+            // Rereads log.csv, replacing the in-memory tables.
+            this.LoadOldData();
+        }
+        /// <summary>
+        /// LoadOldData
+        /// </summary>
+        public void LoadOldData()
+        {
+            try
+            {
+                string text = this.config.configPath + "data";
+                if (!Directory.Exists(text))
+                {
+                    Directory.CreateDirectory(text);
+                }
+                // The tables are cleared before parsing, so rows removed from the file do not
+                // survive a reload.
+                this.SiteDataTable_Hompe.Clear();
+                this.SiteDataTable_Upload.Clear();
+                if (File.Exists(text + "\\log.csv"))
+                {
+                    // The CSV file is read in code page 932, with quoted fields and trimmed
+                    // whitespace.
+                    TextFieldParser textFieldParser = new TextFieldParser(text + "\\log.csv", Encoding.GetEncoding(932));
+                    textFieldParser.TextFieldType = FieldType.Delimited;
+                    textFieldParser.Delimiters = new string[]
+					{
+						","
+					};
+                    textFieldParser.HasFieldsEnclosedInQuotes = true;
+                    textFieldParser.TrimWhiteSpace = true;
+                    while (!textFieldParser.EndOfData)
+                    {
+                        string[] array = textFieldParser.ReadFields();
+                        // A three-column row gives only a page date. Rows with four or more
+                        // columns also give an upload date, and rows with fewer than three columns
+                        // are ignored.
+                        if (array.Length == 3)
+                        {
+                            string text2 = array[1];
+                            string text3 = array[2];
+                            // For a repeated site id, the last row in the file wins.
+                            if (this.SiteDataTable_Hompe.Contains(text2))
+                            {
+                                this.SiteDataTable_Hompe.Remove(text2);
+                            }
+                            this.SiteDataTable_Hompe[text2] = text3;
+                        }
+                        else
+                        {
+                            if (array.Length >= 4)
+                            {
+                                string text4 = array[1];
+                                string text5 = array[2];
+                                string text6 = array[3];
+                                if (this.SiteDataTable_Hompe.Contains(text4))
+                                {
+                                    this.SiteDataTable_Hompe.Remove(text4);
+                                }
+                                this.SiteDataTable_Hompe[text4] = text5;
+                                if (this.SiteDataTable_Upload.Contains(text4))
+                                {
+                                    this.SiteDataTable_Upload.Remove(text4);
+                                }
+                                this.SiteDataTable_Upload[text4] = text6;
+                            }
+                        }
+                    }
+                    // This line is skipped if parsing throws, so the catch below only shows the
+                    // message.
+                    textFieldParser.Close();
+                }
+            }
+            catch (Exception ex)
+            {
+                // Errors are shown to the user rather than thrown, so callers carry on with
+                // whatever data was loaded.
+                MessageBox.Show(ex.Message);
+            }
+        }
+        /// <summary>
+        /// Saveメソッドです。
+        /// </summary>
+        /// <param name="SiteNameIDList">サイト名IDリスト</param>
+        /// <param name="NewSiteDataTable_Hompe">サイトデータテーブル</param>
+        /// <param name="NewSiteDataTable_Upload">サイトデータテーブル</param>
+        public void Save(ArrayList SiteNameIDList, Hashtable NewSiteDataTable_Hompe, Hashtable NewSiteDataTable_Upload)
+        {
+            try
+            {
+                // Reloads the file first so that sites without a new value keep their previously
+                // logged dates.
+                this.LoadOldData();
+                if (NewSiteDataTable_Hompe == null)
+                {
+                    NewSiteDataTable_Hompe = new Hashtable();
+                }
+                if (NewSiteDataTable_Upload == null)
+                {
+                    NewSiteDataTable_Upload = new Hashtable();
+                }
+                ArrayList arrayList = new ArrayList();
+                // The header row is parsed on load like any other row; its site id field is
+                // "サイトID".
+                string[] value = new string[]
+				{
+					"サイト名",
+					"サイトID",
+					"ホムペ作成情報",
+					"アップロード情報"
+				};
+                arrayList.Add(value);
+                for (int i = 0; i < SiteNameIDList.Count; i++)
+                {
+                    string text = SiteNameIDList[i].ToString();
+                    // Each entry must be "name<TAB>id[...]"; entries with fewer than two fields
+                    // are dropped from the log.
+                    string[] array = text.Split(new char[]
+					{
+						'\t'
+					});
+                    if (array.Length >= 2)
+                    {
+                        string text2 = array[1];
+                        string value2 = array[0];
+                        string text3 = (string)NewSiteDataTable_Hompe[text2];
+                        // A missing or empty new value falls back to the old value, so an empty
+                        // string can never clear a logged date.
+                        if (text3 == null || "".Equals(text3))
+                        {
+                            text3 = (string)this.SiteDataTable_Hompe[text2];
+                        }
+                        if (text3 == null)
+                        {
+                            text3 = "";
+                        }
+                        string text4 = (string)NewSiteDataTable_Upload[text2];
+                        if (text4 == null || "".Equals(text4))
+                        {
+                            text4 = (string)this.SiteDataTable_Upload[text2];
+                        }
+                        if (text4 == null)
+                        {
+                            text4 = "";
+                        }
+                        // The row order matches the four-column form that LoadOldData reads back.
+                        string[] value3 = new string[]
+						{
+							value2,
+							text2,
+							text3,
+							text4
+						};
+                        arrayList.Add(value3);
+                    }
+                }
+                string text5 = this.config.configPath + "data";
+                if (!Directory.Exists(text5))
+                {
+                    Directory.CreateDirectory(text5);
+                }
+                string text6 = text5 + "\\log.csv";
+                // The file is rewritten only from sites in SiteNameIDList; ids that are not in the
+                // list are not written again.
+                CSVUtil.CSVWrite(text6, arrayList);
+                // Reloading makes the in-memory tables match what was just written.
+                this.LoadOldData();
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+            }
+        }
+        /// <summary>
+        /// インスタンスフィールド
+        /// </summary>
+        private static LogManager instance = new LogManager();
+    }
+}
