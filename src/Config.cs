@@ -198,6 +198,8 @@ namespace WebBrowser
                 // 0x3a4, or non-ASCII text such as the Japanese defaults will not survive a round
                 // trip.
                 StreamWriter writer = new StreamWriter(path + @"\config.ini", false, Encoding.GetEncoding(0x3a4));
+                // Load splits lines on CR, so every line ends in CRLF whatever the platform's newline.
+                writer.NewLine = "\r\n";
                 writer.WriteLine("loginname_off=" + this.loginname_off);
                 writer.WriteLine("dataname_off=" + this.dataname_off);
                 writer.WriteLine("password_off=" + this.password_off);

@@ -115,6 +115,8 @@ namespace WebBrowser
                 }
 
                 System.IO.StreamWriter sw = new System.IO.StreamWriter(configPath + "\\param\\" + DirName + "_config.ini", false, Encoding.GetEncoding(932));
+                // Load splits lines on CR, so every line ends in CRLF whatever the platform's newline.
+                sw.NewLine = "\r\n";
                 #region ftp_install
                 // Each key must match the name Load compares, exactly and case-sensitively. Line
                 // order does not matter to Load. A new field needs a line here, a branch in Load
