@@ -489,6 +489,11 @@ namespace WebBrowser
 		}
 		private void DirectoryFileCountup(string DirectoryName , string[] extensions , string[] FTP_etcs)
 		{
+			// A folder that doesn't exist adds nothing, so the worker's own checks still run.
+			if(!System.IO.Directory.Exists(DirectoryName))
+			{
+				return;
+			}
 			string[] files = System.IO.Directory.GetFiles(DirectoryName);
 			for (int i=0; i < files.Length; i++)
 			{

@@ -39,7 +39,7 @@ public abstract class TestBase
         foreach (string f in files)
         {
             Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(dir, f)));
-            File.WriteAllText(Path.Combine(dir, f), "<p><%テキスト1%></p>");
+            File.WriteAllText(Path.Combine(dir, f), "<p><%テキスト1%></p>", System.Text.Encoding.GetEncoding(932));
         }
         return dir;
     }
@@ -73,7 +73,8 @@ public static class Ui
     public static readonly List<string> Messages = new List<string>();
     public static DialogResult Answer = DialogResult.Yes;
     public static string FilePath;
-    static readonly HashSet<Form> seen = new HashSet<Form>();
+    // When each open dialog was last answered; one still open a second later is answered again.
+    static readonly Dictionary<Form, DateTime> seen = new Dictionary<Form, DateTime>();
     const BindingFlags Any = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance;
 
     static Ui()
@@ -81,7 +82,22 @@ public static class Ui
         new Thread(Watch) { IsBackground = true }.Start();
     }
 
-    public static void Start() { }
+    /// <summary>
+    /// Runs script on this thread once a visible form of type T is open, as when a click opens a
+    /// modal dialog.
+    /// </summary>
+    public static void OnShown<T>(Action<T> script) where T : Form
+    {
+        System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
+        timer.Tick += (s, e) =>
+        {
+            T form = Application.OpenForms.OfType<T>().LastOrDefault(f => f.Visible);
+            if (form == null) return;
+            timer.Dispose();
+            script(form);
+        };
+        timer.Start();
+    }
 
     static object Get(object o, string field)
     {
@@ -102,12 +118,12 @@ public static class Ui
             try { forms = Application.OpenForms.Cast<Form>().ToArray(); } catch (Exception) { continue; }
             foreach (Form f in forms)
             {
-                if (seen.Contains(f) || !f.IsHandleCreated || !f.Visible) continue;
+                if (!f.IsHandleCreated || !f.Visible || (seen.ContainsKey(f) && DateTime.Now < seen[f].AddSeconds(1))) continue;
                 string kind = f.GetType().Name;
                 if (kind == "MessageBoxForm")
                 {
-                    seen.Add(f);
-                    lock (Messages) Messages.Add((string)Get(f, "msgbox_text"));
+                    if (!seen.ContainsKey(f)) lock (Messages) Messages.Add((string)Get(f, "msgbox_text"));
+                    seen[f] = DateTime.Now;
                     Button[] buttons = (Button[])Get(f, "buttons");
                     Button b = buttons.FirstOrDefault(x => x != null && x.DialogResult == Answer)
                         ?? buttons.First(x => x != null);
@@ -115,7 +131,7 @@ public static class Ui
                 }
                 else if (kind == "DialogForm")
                 {
-                    seen.Add(f);
+                    seen[f] = DateTime.Now;
                     object dialog = Get(f, "owner");
                     f.BeginInvoke((MethodInvoker)(() =>
                     {
