@@ -396,24 +396,25 @@ namespace WebBrowser
 			// 
 			this.SiteName_col.HeaderText = "サイト名";
 			this.SiteName_col.Name = "SiteName_col";
-			this.SiteName_col.Width = 180;
+			this.SiteName_col.Width = 150;
 			// 
 			// SiteID_col
 			// 
 			this.SiteID_col.HeaderText = "サイトID";
 			this.SiteID_col.Name = "SiteID_col";
+			this.SiteID_col.Width = 110;
 			// 
 			// Hompe_col
 			// 
 			this.Hompe_col.HeaderText = "ホムペ作成情報";
 			this.Hompe_col.Name = "Hompe_col";
-			this.Hompe_col.Width = 180;
+			this.Hompe_col.Width = 200;
 			// 
 			// Upload_col
 			// 
 			this.Upload_col.HeaderText = "アップロード情報";
 			this.Upload_col.Name = "Upload_col";
-			this.Upload_col.Width = 180;
+			this.Upload_col.Width = 200;
 			// 
 			// label1
 			// 

@@ -94,7 +94,7 @@ namespace WebBrowser
                 if ("1".Equals(config.free_version))
                 {
                     Mutex mutex = new Mutex(false, Application.ProductName);
-                    if (mutex.WaitOne(0, false))
+                    if (mutex.WaitOne(0, false) && IsOnlyStart())
                     {
                         Application.Run(form1);
                     }
@@ -111,6 +111,27 @@ namespace WebBrowser
             catch (Exception ex)
             {
                 MessageBox.Show(ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// Mono shares no named mutex between processes, so a lock on a file in the temp folder
+        /// refuses a second start there too. The lock lasts while the process holds the file.
+        /// </summary>
+        private static System.IO.FileStream lockFile;
+
+        private static bool IsOnlyStart()
+        {
+            try
+            {
+                lockFile = new System.IO.FileStream(System.IO.Path.Combine(System.IO.Path.GetTempPath(), Application.ProductName + ".lock"),
+                    System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.ReadWrite, System.IO.FileShare.ReadWrite);
+                lockFile.Lock(0, 1);
+                return true;
+            }
+            catch (System.IO.IOException)
+            {
+                return false;
             }
         }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -64,6 +65,25 @@ public class StartTests : TestBase
             config.window_y = before[1];
             config.window_width = before[2];
             config.window_height = before[3];
+        }
+    }
+
+    [Fact]
+    public void SecondProgramProcessExitsAtOnce()
+    {
+        ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + typeof(Form1).Assembly.Location + "\"") { WorkingDirectory = Dir, UseShellExecute = false };
+        Process first = Process.Start(start);
+        try
+        {
+            // The main window's Load makes the data folder, after the start was let through.
+            for (int i = 0; i < 100 && !Directory.Exists(Path.Combine(Dir, "data")); i++) Thread.Sleep(100);
+            Process second = Process.Start(start);
+            Assert.True(second.WaitForExit(10000));
+            Assert.False(first.HasExited);
+        }
+        finally
+        {
+            first.Kill();
         }
     }
 }
