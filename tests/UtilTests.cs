@@ -80,7 +80,8 @@ public class UtilTests : TestBase
                 thread.SetValue(sound, null);
                 sound.Play(code);
                 Assert.True(thread.GetValue(sound) != null, "code " + code);
-                Thread.Sleep(50);
+                // The clip ends, so a closed program exits.
+                Assert.True(((Thread)thread.GetValue(sound)).Join(5000), "code " + code + " never ends");
             }
             config.sound_flg = "0";
             thread.SetValue(sound, null);
