@@ -127,22 +127,12 @@ namespace WebBrowser
 
         public string[] extensions;
 
-        public void Setextensions(string[] extensions)
-        {
-            this.extensions = extensions;
-        }
-
         public string[] Getextensions()
         {
             return extensions;
         }
 
         public string[] FTP_etcs;
-
-        public void SetFTP_etcs(string[] FTP_etcs)
-        {
-            this.FTP_etcs = FTP_etcs;
-        }
 
         public string[] GetFTP_etcs()
         {

@@ -37,7 +37,6 @@ public class UploadTests : TestBase, IDisposable
         sc.Save(id);
 
         Click(form, "アップロード");
-        Console.WriteLine("MSGS: " + string.Join(" / ", Ui.Messages));
         string root = Path.Combine(ftp.Root, "www", "site");
         Assert.Equal(5, Directory.GetFiles(root, "*", SearchOption.AllDirectories).Length);
         Assert.True(File.Exists(Path.Combine(root, "sub", "d.png")));
