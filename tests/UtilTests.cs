@@ -80,8 +80,11 @@ public class UtilTests : TestBase
                 thread.SetValue(sound, null);
                 sound.Play(code);
                 Assert.True(thread.GetValue(sound) != null, "code " + code);
-                // The clip ends, so a closed program exits.
-                Assert.True(((Thread)thread.GetValue(sound)).Join(5000), "code " + code + " never ends");
+                // The clip ends, so a closed program exits. The state is polled: Mono's Thread.Join
+                // can crash the process on a thread that ends while it is joined.
+                Func<bool> playing = () => (((Thread)thread.GetValue(sound)).ThreadState & ThreadState.Stopped) == 0;
+                for (DateTime end = DateTime.Now.AddSeconds(5); playing() && DateTime.Now < end; ) Thread.Sleep(1);
+                Assert.False(playing(), "code " + code + " never ends");
             }
             config.sound_flg = "0";
             thread.SetValue(sound, null);
