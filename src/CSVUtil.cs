@@ -19,13 +19,14 @@ namespace WebBrowser
 		/// <param name="arrayList"></param>
 		public static void CSVWrite(string FilePath, ArrayList arrayList)
 		{
+			StreamWriter writer = null;
 			// Any failure shows a dialog instead of throwing, so callers cannot tell that the
 			// write failed.
 			try {
 				// 書き込むファイルを開く
 				Encoding enc = Encoding.GetEncoding(932);
 				// Code page 932 is Shift-JIS; false overwrites any existing file.
-				StreamWriter writer = new StreamWriter(FilePath, false, enc);
+				writer = new StreamWriter(FilePath, false, enc);
 
 				// A null or empty list still truncates the file to zero bytes rather than leaving
 				// old content.
@@ -81,6 +82,11 @@ namespace WebBrowser
 				writer.Close();
 			} catch (Exception) {
 				MessageBox.Show("ファイルに書込みができません", "エラー");
+			} finally {
+				// Closed on failure too, so the file is not left open.
+				if (writer != null) {
+					writer.Close();
+				}
 			}
 		}
 		/// <summary>
@@ -90,12 +96,13 @@ namespace WebBrowser
 		/// <param name="arrayList"></param>
 		public static void CSVWrite_NoRN(string FilePath, ArrayList arrayList)
 		{
+			StreamWriter writer = null;
 			try {
 				// 書き込むファイルを開く
 				Encoding enc = Encoding.GetEncoding(932);
 				// Same as CSVWrite, but no CRLF is written between records, so all records run
 				// together on one line.
-				StreamWriter writer = new StreamWriter(FilePath, false, enc);
+				writer = new StreamWriter(FilePath, false, enc);
 
 				if (arrayList == null || arrayList.Count < 1) {
 					writer.Write("");
@@ -138,6 +145,11 @@ namespace WebBrowser
 				writer.Close();
 			} catch (Exception) {
 				MessageBox.Show("ファイルに書込みができません", "エラー");
+			} finally {
+				// Closed on failure too, so the file is not left open.
+				if (writer != null) {
+					writer.Close();
+				}
 			}
 		}
 		/// <summary>
@@ -148,11 +160,12 @@ namespace WebBrowser
 		/// <param name="IsAdd"></param>
 		public static void CSVWrite(string FilePath, ArrayList arrayList, bool IsAdd)
 		{
+			StreamWriter writer = null;
 			try {
 				// 書き込むファイルを開く
 				Encoding enc = Encoding.GetEncoding(932);
 				// IsAdd true appends to an existing file, false overwrites it.
-				StreamWriter writer = new StreamWriter(FilePath, IsAdd, enc);
+				writer = new StreamWriter(FilePath, IsAdd, enc);
 
 				// With IsAdd true, an empty list leaves the existing file unchanged.
 				if (arrayList == null || arrayList.Count < 1) {
@@ -197,6 +210,11 @@ namespace WebBrowser
 				writer.Close();
 			} catch (Exception) {
 				MessageBox.Show("ファイルに書込みができません", "エラー");
+			} finally {
+				// Closed on failure too, so the file is not left open.
+				if (writer != null) {
+					writer.Close();
+				}
 			}
 		}
 

@@ -121,7 +121,7 @@ namespace WebBrowser
 					ctrJISchars += 2;
 					i++;
 				}
-				else if (len - 2 > i && b1 == 0x8e && (b2 >= 0xa1 && b2 <= 0xfe)
+				else if (len - 2 > i && b1 == 0x8f && (b2 >= 0xa1 && b2 <= 0xfe)
 					&& (byts[i + 2] >= 0xa1 && byts[i + 2] <= 0xfe))
 				{
 					ctrJISchars += 3;

@@ -150,7 +150,7 @@ namespace WebBrowser
         /// Rebuilds a value from every part after the key, putting back the '=' signs that Split
         /// removed. For example, the line "adsense=a=b=c" splits into ["adsense","a","b","c"] and
         /// this returns "a=b=c". Keys read with strArray[1] instead keep only the text up to the
-        /// second '=': "homeurl=x?a=1" gives "x?a".
+        /// second '=': "ftpDir=x=1" gives "x".
         /// </summary>
         private string GetValue(string[] data)
         {
@@ -385,7 +385,7 @@ namespace WebBrowser
                             }
                             else if (strArray[0].Equals("homeurl"))
                             {
-                                this.homeurl = strArray[1];
+                                this.homeurl = this.GetValue(strArray);
                             }
                             else if (strArray[0].Equals("SelectedPath"))
                             {
@@ -449,7 +449,7 @@ namespace WebBrowser
                             }
                             else if (strArray[0].Equals("ftpPassword"))
                             {
-                                this.ftpPassword = strArray[1];
+                                this.ftpPassword = this.GetValue(strArray);
                             }
                             else if (strArray[0].Equals("ftpDir"))
                             {
@@ -465,7 +465,7 @@ namespace WebBrowser
                             }
                             else if (strArray[0].Equals("httpUrl"))
                             {
-                                this.httpUrl = strArray[1];
+                                this.httpUrl = this.GetValue(strArray);
                             }
                             else if (strArray[0].Equals("errorCount"))
                             {
@@ -481,7 +481,7 @@ namespace WebBrowser
                             }
                             else if (strArray[0].Equals("htaccess"))
                             {
-                                this.htaccess = strArray[1];
+                                this.htaccess = this.GetValue(strArray);
                             }
                             else if (strArray[0].Equals("afiID"))
                             {

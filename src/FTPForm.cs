@@ -231,6 +231,19 @@ namespace WebBrowser
 		private void button2_Click(object sender, EventArgs e)
 		{
 			sound.Play(1);
+			// Escape stops the run as キャンセル does, so nothing changes the results once the
+			// dialog is gone.
+			IsCancel = true;
+			try
+			{
+				if( thread != null)
+				{
+					thread.Abort();
+				}
+			}
+			catch(Exception)
+			{
+			}
 			this.Close();
 		}
 
@@ -420,7 +433,17 @@ namespace WebBrowser
 					this.Invoke((MethodInvoker)delegate(){
 						this.Refresh();
 					});
-					bool IsOK = FTPDataUpdate(SiteID,SiteName , ftpHost,username,password,KeepAlive,PassiveMode,FTPESMode, path,FileDirectory,extensions,FTP_etcs, FILE_Bar);
+					bool IsOK = false;
+					try
+					{
+						IsOK = FTPDataUpdate(SiteID,SiteName , ftpHost,username,password,KeepAlive,PassiveMode,FTPESMode, path,FileDirectory,extensions,FTP_etcs, FILE_Bar);
+					}
+					catch(Exception ex)
+					{
+						// A folder that can't be read fails this site with its message.
+						ErrorList.Add(SiteName + "," + SiteID + ",エラー：" + ex.Message);
+						SetErrorLog(SiteID,ex.Message);
+					}
 					if(!IsOK)
 					{
 						IsAllOK = false;
@@ -480,6 +503,21 @@ namespace WebBrowser
 			}
 			catch(Exception ex)
 			{
+				// Any other failure ends the run with its message and closes the dialog; after a
+				// cancel the dialog is closing already.
+				if(!IsCancel)
+				{
+					ErrorList.Add("エラー：" + ex.Message);
+					try
+					{
+						this.BeginInvoke((MethodInvoker)delegate(){
+							this.Close();
+						});
+					}
+					catch(Exception)
+					{
+					}
+				}
 			}
 		}
 
@@ -580,6 +618,8 @@ namespace WebBrowser
 									string path)
 		{
 			string uploadAccessDirectoryPath = "ftp://" + ftpHost + "" + path;
+			// The folders recorded for the previous site say nothing of this server.
+			cacheExistsFTPDirectoryArrayList.Clear();
 			try
 			{
 				try
@@ -864,21 +904,20 @@ namespace WebBrowser
 					ftpReq.Credentials = new NetworkCredential(username, password);
 					ftpReq.Method = System.Net.WebRequestMethods.Ftp.UploadFile; 
 					
-					string FL = FilePath;
+					string FL = System.IO.Path.GetExtension(FilePath);
 					FL = FL.ToLower();
-					// The match is a substring anywhere in the lowercased path, not only the
-					// extension. ".htm" also catches ".html", and a folder named "x.txt" sends
-					// every file under it as text.
-					if(FL.IndexOf(".txt")>0 
-					  || FL.IndexOf(".html")>0
-					  || FL.IndexOf(".htm")>0
-					  || FL.IndexOf(".php")>0
-					  || FL.IndexOf(".cgi")>0
-					  || FL.IndexOf(".jsp")>0
-					  || FL.IndexOf(".xml")>0
-					  || FL.IndexOf(".pl")>0
-					  || FL.IndexOf(".bak")>0
-					  || FL.IndexOf(".aspx")>0
+					// Only the file's own extension counts, so a folder named "x.txt" or a file
+					// such as "a.plist" still goes binary.
+					if(FL.Equals(".txt") 
+					  || FL.Equals(".html")
+					  || FL.Equals(".htm")
+					  || FL.Equals(".php")
+					  || FL.Equals(".cgi")
+					  || FL.Equals(".jsp")
+					  || FL.Equals(".xml")
+					  || FL.Equals(".pl")
+					  || FL.Equals(".bak")
+					  || FL.Equals(".aspx")
 					  )
 					{
 						ftpReq.UseBinary = false;
@@ -944,6 +983,18 @@ namespace WebBrowser
 			}
 			finally
 			{
+				// The transfer is over, so its watchdog must not close the next request's fields.
+				try
+				{
+					if( thread_skip != null )
+					{
+						thread_skip.Abort();
+						thread_skip = null;
+					}
+				}
+				catch(Exception)
+				{
+				}
 				try
 				{
 					if( fs != null )

@@ -1139,6 +1139,11 @@ namespace WebBrowser
 
             // FTP情報を引用
             sound.Play(1);
+            // With an empty list there is no row to quote.
+            if (myFTPSite.siteArrayList.Count == 0)
+            {
+                return;
+            }
             // The grid row index is used directly as the list index; the count check below keeps
             // it in range.
             int index = dataGridView2.SelectedRows[0].Index;
@@ -1897,6 +1902,7 @@ namespace WebBrowser
         // CSV読込より
         private void button13_Click(object sender, EventArgs e)
         {
+            TextFieldParser tfp = null;
             try
             {
 
@@ -1966,7 +1972,7 @@ namespace WebBrowser
 
                     string csvFile = strFileName;
                     //ファイルから読み込むときはエンコーディングを指定
-                    TextFieldParser tfp
+                    tfp
                         = new TextFieldParser(csvFile, System.Text.Encoding.GetEncoding(932));
                     //フィールドが文字で区切られているとき
                     tfp.TextFieldType = FieldType.Delimited;
@@ -2104,6 +2110,14 @@ namespace WebBrowser
             catch (Exception ex)
             {
                 System.Windows.Forms.MessageBox.Show(ex.Message, "エラー");
+            }
+            finally
+            {
+                // Closed after an unreadable row too, so the file is not left open.
+                if (tfp != null)
+                {
+                    tfp.Close();
+                }
             }
         }
 

@@ -222,6 +222,8 @@ namespace WebBrowser
             MakeDirectory(ftpHost, username, password, KeepAlive, PassiveMode, FTPESMode, StrPath);
 
             string uriString = "ftp://" + ftpHost + "" + path;
+            Stream fileStream = null;
+            FileStream fileRead = null;
             try
             {
                 //ファイル保存処理を記述
@@ -237,20 +239,20 @@ namespace WebBrowser
                     ftp.Method = WebRequestMethods.Ftp.UploadFile;
 
                     //拡張子を指定し、テキストorバイナリで転送する
-                    string tmpStrUploadPath = FilePath;
+                    string tmpStrUploadPath = Path.GetExtension(FilePath);
                     tmpStrUploadPath = tmpStrUploadPath.ToLower();
-                    // Uses text mode when one of these substrings occurs in the lower-cased local
-                    // path after its first character; any other file goes binary. In text mode the
-                    // server may convert line endings.
-                    if (tmpStrUploadPath.IndexOf(".txt") > 0
-                     || tmpStrUploadPath.IndexOf(".html") > 0
-                     || tmpStrUploadPath.IndexOf(".htm") > 0
-                     || tmpStrUploadPath.IndexOf(".php") > 0
-                     || tmpStrUploadPath.IndexOf(".cgi") > 0
-                     || tmpStrUploadPath.IndexOf(".jsp") > 0
-                     || tmpStrUploadPath.IndexOf(".xml") > 0
-                     || tmpStrUploadPath.IndexOf(".pl") > 0
-                     || tmpStrUploadPath.IndexOf(".aspx") > 0)
+                    // Uses text mode when the file's own extension is one of these; any other file
+                    // goes binary, whatever its folder is called. In text mode the server may
+                    // convert line endings.
+                    if (tmpStrUploadPath.Equals(".txt")
+                     || tmpStrUploadPath.Equals(".html")
+                     || tmpStrUploadPath.Equals(".htm")
+                     || tmpStrUploadPath.Equals(".php")
+                     || tmpStrUploadPath.Equals(".cgi")
+                     || tmpStrUploadPath.Equals(".jsp")
+                     || tmpStrUploadPath.Equals(".xml")
+                     || tmpStrUploadPath.Equals(".pl")
+                     || tmpStrUploadPath.Equals(".aspx"))
                     {
                         ftp.UseBinary = false;
                     }
@@ -277,8 +279,8 @@ namespace WebBrowser
                               };
                     }
                     //ファイルストリーム
-                    Stream fileStream = ftp.GetRequestStream();
-                    FileStream fileRead = new FileStream(strUploadPath, FileMode.Open, FileAccess.Read);
+                    fileStream = ftp.GetRequestStream();
+                    fileRead = new FileStream(strUploadPath, FileMode.Open, FileAccess.Read);
                     //ファイルデータ受信バッファ
                     //データは1024byteずつ格納される仕組みとなる
                     byte[] buffer = new byte[1024];
@@ -329,6 +331,18 @@ namespace WebBrowser
                 if (IsFTPDialogDisplay)
                 {
                     MessageBox.Show("アップロード失敗3：" + ex.Message);//エラーメッセージ
+                }
+            }
+            finally
+            {
+                // Closed on failure too, so no file or data connection stays open.
+                try
+                {
+                    if (fileRead != null) fileRead.Close();
+                    if (fileStream != null) fileStream.Close();
+                }
+                catch (Exception)
+                {
                 }
             }
             return false;

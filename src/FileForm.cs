@@ -127,6 +127,15 @@ namespace WebBrowser
 		private void button2_Click(object sender, System.EventArgs e)
 		{
 			sound.Play(1);
+			// Escape stops the run as キャンセル does, so nothing changes the results once the
+			// dialog is gone.
+			IsCancel = true;
+			try{
+				if(thread!=null){
+					thread.Abort();
+				}
+			}catch(Exception){
+			}
 			this.Close();
 		}
 
@@ -200,7 +209,8 @@ namespace WebBrowser
 						}
 			
 						// The destination is created before validation, so the "does not exist"
-						// branch is reached only when this creation failed.
+						// branch is reached only when this creation failed; an empty one is "not
+						// entered".
 						try{
 							if(!Directory.Exists(toDirName)){
 								Directory.CreateDirectory(toDirName);
@@ -212,7 +222,7 @@ namespace WebBrowser
 							ErrorList.Add(SiteName+","+SiteID+",コピー元フォルダが存在しません："+fromDirName);
 							SetErrorLog(SiteID,"コピー元フォルダが存在しません："+fromDirName);
 						}else
-						if(!Directory.Exists(toDirName)){
+						if(!"".Equals(toDirName)&&!Directory.Exists(toDirName)){
 							ErrorList.Add(SiteName+","+SiteID+",コピー先フォルダが存在しません："+toDirName);
 							SetErrorLog(SiteID,"コピー先フォルダが存在しません："+toDirName);
 						}else
@@ -249,10 +259,6 @@ namespace WebBrowser
 								this.Refresh();
 							}));
 			
-							// This clears messages from earlier sites. Their per-site text
-							// survives in LogTable_NG.
-							ErrorList.Clear();
-	
 							// With predelete on, the whole destination tree is removed, and
 							// CopyDirectory recreates it.
 							if("1".Equals(config.predelete)){
@@ -454,9 +460,10 @@ namespace WebBrowser
 											tmp = tmp.Replace(strarray[0],dist);
 										}
 									}
-									StreamWriter sw = new System.IO.StreamWriter(distFileName,false,enc);
-									sw.Write(tmp);
-									sw.Close();
+									// Closed even when the write fails or the run is cancelled.
+									using(StreamWriter sw = new System.IO.StreamWriter(distFileName,false,enc)){
+										sw.Write(tmp);
+									}
 								}
 							}
 						}catch(Exception e){
@@ -527,9 +534,10 @@ namespace WebBrowser
 											tmp = tmp.Replace(strarray[0],dist);
 										}
 									}
-									StreamWriter sw = new System.IO.StreamWriter(distFileName,false,enc);
-									sw.Write(tmp);
-									sw.Close();
+									// Closed even when the write fails or the run is cancelled.
+									using(StreamWriter sw = new System.IO.StreamWriter(distFileName,false,enc)){
+										sw.Write(tmp);
+									}
 								}
 							}
 

@@ -96,8 +96,10 @@ namespace WebBrowser
         /// <summary>
         /// LoadOldData
         /// </summary>
-        public void LoadOldData()
+        /// <returns>false when log.csv could not be read to its end.</returns>
+        public bool LoadOldData()
         {
+            TextFieldParser textFieldParser = null;
             try
             {
                 string text = this.config.configPath + "data";
@@ -113,7 +115,7 @@ namespace WebBrowser
                 {
                     // The CSV file is read in code page 932, with quoted fields and trimmed
                     // whitespace.
-                    TextFieldParser textFieldParser = new TextFieldParser(text + "\\log.csv", Encoding.GetEncoding(932));
+                    textFieldParser = new TextFieldParser(text + "\\log.csv", Encoding.GetEncoding(932));
                     textFieldParser.TextFieldType = FieldType.Delimited;
                     textFieldParser.Delimiters = new string[]
 					{
@@ -158,17 +160,23 @@ namespace WebBrowser
                             }
                         }
                     }
-                    // This line is skipped if parsing throws, so the catch below only shows the
-                    // message.
-                    textFieldParser.Close();
                 }
             }
             catch (Exception ex)
             {
-                // Errors are shown to the user rather than thrown, so callers carry on with
-                // whatever data was loaded.
+                // Errors are shown to the user rather than thrown; the result tells that the
+                // tables hold only part of the file.
                 MessageBox.Show(ex.Message);
+                return false;
             }
+            finally
+            {
+                if (textFieldParser != null)
+                {
+                    textFieldParser.Close();
+                }
+            }
+            return true;
         }
         /// <summary>
         /// Saveメソッドです。
@@ -181,8 +189,11 @@ namespace WebBrowser
             try
             {
                 // Reloads the file first so that sites without a new value keep their previously
-                // logged dates.
-                this.LoadOldData();
+                // logged dates. A file that can't be read is not overwritten.
+                if (!this.LoadOldData())
+                {
+                    return;
+                }
                 if (NewSiteDataTable_Hompe == null)
                 {
                     NewSiteDataTable_Hompe = new Hashtable();

@@ -69,7 +69,6 @@ namespace WebBrowser
 
         public SiteConfig()
         {
-            // reset sets only some fields; the others keep their initializers above.
             reset();
         }
 
@@ -184,8 +183,7 @@ namespace WebBrowser
             System.IO.StreamReader sr = null;
             try
             {
-                // Clears the previous site's values before reading, but only for the fields reset
-                // covers.
+                // Clears the previous site's values before reading.
                 reset();
                 if (System.IO.File.Exists(configPath + "\\param\\" + DirName + "_config.ini.enc"))
                 {
@@ -214,8 +212,8 @@ namespace WebBrowser
                         {
                             if (data[0].Equals("SiteName"))
                             {
-                                // Only SiteName goes through GetValue, so any '=' inside it is
-                                // kept.
+                                // SiteName, ftpPassword and httpUrl go through GetValue, so any
+                                // '=' inside them is kept.
                                 SiteName = GetValue(data);
                             }
                             else if (data[0].Equals("ftpKind"))
@@ -232,7 +230,7 @@ namespace WebBrowser
                             }
                             else if (data[0].Equals("ftpPassword"))
                             {
-                                ftpPassword = data[1];
+                                ftpPassword = GetValue(data);
                             }
                             else if (data[0].Equals("ftpDir"))
                             {
@@ -260,7 +258,7 @@ namespace WebBrowser
                             }
                             else if (data[0].Equals("httpUrl"))
                             {
-                                httpUrl = data[1];
+                                httpUrl = GetValue(data);
                             }
                             else if (data[0].Equals("homepageDir"))
                             {
@@ -413,9 +411,8 @@ namespace WebBrowser
         //パラメータ初期化
         private void reset()
         {
-            // Restores only the login, server path, URL and homepageDir fields. workDir, open_url,
-            // open_dir, SiteTagName and the Copy_, Upload_ and Replace_Is flags keep whatever they
-            // held before.
+            // Restores every field to its initial value, so a site without a file keeps nothing
+            // of the site loaded before it.
             SiteName = "";
             ftpKind = "";
             ftpHost = "ＦＴＰサーバ名(必須)";
@@ -427,8 +424,15 @@ namespace WebBrowser
             ftppassword_off = "0";
             httpUrl = "http://";
             homepageDir = "";
+            workDir = "";
+            open_url = "0";
+            open_dir = "0";
+            Copy_IsTxt = Copy_IsPl = Copy_IsHtml = Copy_IsHtm = Copy_IsPhp = Copy_IsCgi = Copy_Mode = "0";
+            Upload_IsTxt = Upload_IsPl = Upload_IsHtml = Upload_IsHtm = Upload_IsPhp = Upload_IsCgi = Upload_Mode = "0";
+            Replace_IsTxt = Replace_IsPl = Replace_IsHtml = Replace_IsHtm = Replace_IsPhp = Replace_IsCgi = "1";
             Replace_Etc = "";
             FTP_Etc = "";
+            SiteTagName = "テキスト";
         }
 
         //文字置き換え保存

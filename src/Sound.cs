@@ -296,16 +296,16 @@ namespace WebBrowser
             // would otherwise end the process.
             try
             {
-                if (this.stream != null)
+                // The worker takes the clip out of the field, so each clip is played and closed by
+                // one worker only, and a later Play's clip is never closed here.
+                Stream stream = Interlocked.Exchange(ref this.stream, null);
+                if (stream != null)
                 {
-                    SoundPlayer soundPlayer = new SoundPlayer(this.stream);
+                    SoundPlayer soundPlayer = new SoundPlayer(stream);
                     // PlaySync blocks this worker thread until the clip ends.
                     soundPlayer.PlaySync();
                     soundPlayer.Dispose();
-                    this.stream.Close();
-                    // Clearing the field here means the thread started below sees null and returns
-                    // at once.
-                    this.stream = null;
+                    stream.Close();
                     this.thread = new Thread(new ThreadStart(this.worker));
                     this.thread.Start();
                 }

@@ -1113,9 +1113,12 @@ namespace WebBrowser
 				}
 
 				// Removes the decrypted plain copy after reading, whether or not parsing
-				// succeeded, since the inner catch does not rethrow. Only the .enc file stays on
-				// disk between calls.
-				System.IO.File.Delete(path);
+				// succeeded, since the inner catch does not rethrow. A plain file without its .enc
+				// file is the only copy of the story, and it stays.
+				if(System.IO.File.Exists(path + ".enc"))
+				{
+					System.IO.File.Delete(path);
+				}
 			}
 			}
 			catch(Exception ex)
@@ -1762,13 +1765,13 @@ namespace WebBrowser
 				}
 				
 
-				// The file is written only if building every row succeeded. The empty catch below
-				// swallows any error, so the caller gets no sign of failure and later encrypts
-				// whatever file is at the path.
+				// The file is written only if building every row succeeded. Any error goes on to
+				// the caller, so a save does not encrypt whatever file is at the path.
 				CSVUtil.CSVWrite(FilePath,ar);
 			}
 			catch(Exception)
 			{
+				throw;
 			}
 		}
 

@@ -217,7 +217,7 @@ namespace WebBrowser
 							} else if (data_array[0].Equals("free_version")) {
 								this.free_version = data_array[1];
 							} else if (data_array[0].Equals("homeurl")) {
-								this.homeurl = data_array[1];
+								this.homeurl = GetValue(data_array);
 							} else if (data_array[0].Equals("SelectedPath")) {
 								this.SelectedPath = data_array[1];
 							} else if (data_array[0].Equals("SelectedPath2")) {
@@ -247,13 +247,13 @@ namespace WebBrowser
 							} else if (data_array[0].Equals("ftpUser")) {
 								this.ftpUser = data_array[1];
 							} else if (data_array[0].Equals("ftpPassword")) {
-								this.ftpPassword = data_array[1];
+								this.ftpPassword = GetValue(data_array);
 							} else if (data_array[0].Equals("ftpDir")) {
 								this.ftpDir = data_array[1];
 							} else if (data_array[0].Equals("ftpPassive")) {
 								this.ftpPassive = data_array[1];
 							} else if (data_array[0].Equals("httpUrl")) {
-								this.httpUrl = data_array[1];
+								this.httpUrl = GetValue(data_array);
 							} else if (data_array[0].Equals("errorCount")) {
 								this.errorCount = data_array[1];
 							} else if (data_array[0].Equals("hpdelete_flg")) {
@@ -261,7 +261,7 @@ namespace WebBrowser
 							} else if (data_array[0].Equals("hpcreate_flg")) {
 								this.hpcreate_flg = data_array[1];
 							} else if (data_array[0].Equals("htaccess")) {
-								this.htaccess = data_array[1];
+								this.htaccess = GetValue(data_array);
 							} else if (data_array[0].Equals("afiID")) {
 								this.afiID = GetValue(data_array);
 							} else if (data_array[0].Equals("devID")) {

@@ -1,6 +1,11 @@
+using System;
 using System.Collections;
+using System.Diagnostics;
 using System.IO;
+using System.Reflection;
 using System.Text;
+using System.Threading;
+using System.Windows.Forms;
 using WebBrowser;
 using Xunit;
 
@@ -57,13 +62,32 @@ public class CreateTests : TestBase
         string work = MakeDir("work", "a.html");
         FileForm form = Run(Site("s1", Path.Combine(Dir, "none"), Path.Combine(Dir, "hp1")),
             Site("s2", work, work),
-            Site("s3", Dir + "\\work", Dir + "\\work\\hp"));
+            Site("s3", Dir + "\\work", Dir + "\\work\\hp"),
+            Site("s4", work, Path.Combine(Dir, "hp4")));
+        // A later site's copy keeps the earlier sites' errors.
         Assert.False(form.IsOK());
+        Assert.Equal(3, form.GetErrorList().Count);
+        Assert.StartsWith("【成功】", (string)form.GetLogTable()["s4"]);
         Assert.Contains("【失敗】", (string)form.GetLogTable()["s1"]);
         Assert.EndsWith("コピー元フォルダが存在しません：" + Path.Combine(Dir, "none"), (string)form.GetLogTable()["s1"]);
         Assert.EndsWith("コピー元フォルダとコピー先フォルダが同じです：" + work, (string)form.GetLogTable()["s2"]);
         Assert.Contains("コピー元フォルダがコピー先フォルダに含まれています", (string)form.GetLogTable()["s3"]);
         Assert.False(File.Exists(Path.Combine(Dir, "work", "hp", "a.html")));
+    }
+
+    [Fact]
+    public void EscapeStopsTheRun()
+    {
+        // A pipe in the working folder holds the copy until something is written to it.
+        string pipe = Path.Combine(MakeDir("work"), "a.txt");
+        Process.Start("mkfifo", pipe).WaitForExit();
+        Ui.OnShown<FileForm>(f => ((IButtonControl)f.CancelButton).PerformClick());
+        FileForm form = Run(Site("s1", Path.GetDirectoryName(pipe), Path.Combine(Dir, "hp")));
+        new Thread(() => File.WriteAllText(pipe, "x")) { IsBackground = true }.Start();
+        Thread worker = (Thread)typeof(FileForm).GetField("thread", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+        for (DateTime end = DateTime.Now.AddSeconds(10); worker.IsAlive && DateTime.Now < end; ) Thread.Sleep(10);
+        // A run that went on would log its result once the copy is let through.
+        Assert.Empty(form.GetLogTable());
     }
 
     [Fact]

@@ -108,6 +108,9 @@ public class FTPListTests : TestBase
     public void QuotePresetsResetAndPasswordMask()
     {
         FTPForm2 f = Open();
+        // With an empty list there is nothing to quote.
+        Click(f, "引用 ▲");
+        Assert.Equal("ＦＴＰサーバ名(必須)", Find<TextBox>(f, "ftpHost_txt").Text);
         Find<CheckBox>(f, "ftpPassive_chk").Checked = true;
         Find<CheckBox>(f, "PasswordDispMode").Checked = true;
         Assert.Equal("1", config.password_off);

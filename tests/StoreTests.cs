@@ -25,13 +25,15 @@ public class StoreTests : TestBase
         // google_sitemap is skipped on load.
         FieldInfo[] fields = StringFields(typeof(Config), "configPath", "free_version", "version", "htaccess_tmp", "google_sitemap");
         object[] before = fields.Select(f => f.GetValue(config)).ToArray();
+        // URLs, the password and the htaccess text may hold '='.
+        Func<FieldInfo, string> value = f => "値" + f.Name + (new[] { "homeurl", "httpUrl", "ftpPassword", "htaccess" }.Contains(f.Name) ? "?a=1&b=2" : "");
         try
         {
-            foreach (FieldInfo f in fields) f.SetValue(config, "値" + f.Name);
+            foreach (FieldInfo f in fields) f.SetValue(config, value(f));
             config.Save();
             foreach (FieldInfo f in fields) f.SetValue(config, "");
             config.Reload();
-            foreach (FieldInfo f in fields) Assert.Equal("値" + f.Name, f.GetValue(config));
+            foreach (FieldInfo f in fields) Assert.Equal(value(f), f.GetValue(config));
             Assert.Equal("1", config.free_version);
             Assert.Equal(new[] { "config.ini.enc" }, Directory.GetFiles(Path.Combine(Dir, "data")).Select(Path.GetFileName));
             string raw = Sjis.GetString(File.ReadAllBytes(Path.Combine(Dir, "data", "config.ini.enc")));
@@ -63,6 +65,8 @@ public class StoreTests : TestBase
         FieldInfo[] fields = StringFields(typeof(SiteConfig));
         foreach (FieldInfo f in fields) f.SetValue(sc, "値" + f.Name);
         sc.ftpDir = "/www";
+        sc.ftpPassword = "p=w";
+        sc.httpUrl = "http://a.example/?a=1";
         sc.Save("s1");
         sc.FileCopy("s1", "s2");
         sc.Replace("s2", "/www", "/public");
@@ -73,6 +77,9 @@ public class StoreTests : TestBase
         loaded.Load("s2");
         Assert.Equal("/public", loaded.ftpDir);
         Assert.Equal("値SiteName", loaded.SiteName);
+        // A site with no file yet gets the defaults, not the last site's values.
+        loaded.Load("s3");
+        foreach (FieldInfo f in fields) Assert.Equal(f.GetValue(new SiteConfig()), f.GetValue(loaded));
         Assert.Equal(new[] { "s1_config.ini.enc", "s2_config.ini.enc" },
             Directory.GetFiles(Path.Combine(Dir, "data", "param")).Select(Path.GetFileName).OrderBy(n => n));
 
@@ -93,6 +100,13 @@ public class StoreTests : TestBase
         Assert.Equal("【成功】up", log.GetUploadDate("id1"));
         Assert.Equal("なし", log.GetHompeDate("id2"));
         Assert.Equal("なし", log.GetUploadDate("id3"));
+
+        // An old log that can't be read is left as it is, with the rows after the bad one.
+        string path = Path.Combine(Dir, "data", "log.csv");
+        File.AppendAllText(path, "\"B\"x,id2,old\r\nA,id1,keep,up\r\n", Sjis);
+        log.Save(sites, new Hashtable { { "id2", "new" } }, null);
+        Assert.Contains("A,id1,keep,up", File.ReadAllText(path, Sjis));
+        Assert.Single(Ui.Messages);
     }
 
     [Fact]
@@ -114,7 +128,7 @@ public class StoreTests : TestBase
         string baseDir = Path.Combine(Dir, "ziten");
         Directory.CreateDirectory(Path.Combine(baseDir, "data", "param"));
         string ini = Path.Combine(baseDir, "data", "config.ini");
-        File.WriteAllText(ini, "separator=a=b\r\nIsCsv=0\r\nftpHost=ftp.example\r\n", Sjis);
+        File.WriteAllText(ini, "separator=a=b\r\nIsCsv=0\r\nftpHost=ftp.example\r\nftpPassword=p=w\r\nhomeurl=http://a.example/?a=1\r\n", Sjis);
         Encrypt.EncryptFile(ini, "CONFIG_ENCRYPTION_KEY");
         File.Delete(ini);
         string st = Path.Combine(baseDir, "data", "param", "st.ini");
@@ -127,6 +141,8 @@ public class StoreTests : TestBase
         Assert.Equal("a=b", ZitenConfig.GetInstance().separator);
         Assert.Equal("0", ZitenConfig.GetInstance().IsCsv);
         Assert.Equal("ftp.example", ZitenConfig.GetInstance().ftpHost);
+        Assert.Equal("p=w", ZitenConfig.GetInstance().ftpPassword);
+        Assert.Equal("http://a.example/?a=1", ZitenConfig.GetInstance().homeurl);
         Assert.Equal(new object[] { "辞書1\tHTTP://A.example\tx" }, ZitenMySite.GetInstance().siteArrayList.ToArray());
         Assert.Equal("辞書1", ZitenMySite.GetInstance().siteHashTable["http://a.example"]);
         Assert.False(File.Exists(st));

@@ -62,6 +62,11 @@ public class StoryTests : TestBase
                 Assert.True(Equals(f.GetValue(steps[i]), f.GetValue(loaded[i])), steps[i].Method + "." + f.Name + ": " + f.GetValue(loaded[i]));
             }
         }
+
+        // A plain story left without its .enc file is read and kept.
+        manager.CreateCSVStoryData(Path.Combine(Dir, "data", "st", "st9.csv"), "ストーリー", "st9", steps, null, -1);
+        Assert.Equal(steps.Length, manager.GetStoryDataArray("st9").Length);
+        Assert.Equal(steps.Length, manager.GetStoryDataArray("st9").Length);
     }
 
     static string[][] Rows(string path)
