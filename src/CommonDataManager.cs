@@ -37,14 +37,14 @@ namespace WebBrowser
         public ArrayList GetDataDataArray(string id)
         {
             // With no folder or no file, an empty list is returned, never null.
-            string text = this.config.configPath + @"data\cm\" + id + "_data.csv";
-            if (File.Exists(text + ".enc"))
+            string fileName = this.config.configPath + @"data\cm\" + id + "_data.csv";
+            if (File.Exists(fileName + ".enc"))
             {
                 try
                 {
-                    Encrypt.DecryptFile(text + ".enc", "YOUR_COMMON_DATA_PASSWORD");
-                    ArrayList result = CSVUtil.CSVRead(text, this.config.dataminlenght);
-                    File.Delete(text);
+                    Encrypt.DecryptFile(fileName + ".enc", "YOUR_COMMON_DATA_PASSWORD");
+                    ArrayList result = CSVUtil.CSVRead(fileName, this.config.dataminlenght);
+                    File.Delete(fileName);
                     return result;
                 }
                 catch (Exception ex)

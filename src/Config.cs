@@ -195,9 +195,9 @@ namespace WebBrowser
                     Directory.CreateDirectory(path);
                 }
                 // false truncates any existing plain file. Load must read with the same code page,
-                // 0x3a4, or non-ASCII text such as the Japanese defaults will not survive a round
+                // 932, or non-ASCII text such as the Japanese defaults will not survive a round
                 // trip.
-                StreamWriter writer = new StreamWriter(path + @"\config.ini", false, Encoding.GetEncoding(0x3a4));
+                StreamWriter writer = new StreamWriter(path + @"\config.ini", false, Encoding.GetEncoding(932));
                 // Load splits lines on CR, so every line ends in CRLF whatever the platform's newline.
                 writer.NewLine = "\r\n";
                 writer.WriteLine("loginname_off=" + this.loginname_off);
@@ -317,19 +317,18 @@ namespace WebBrowser
                     // Decrypting produces the plain data\config.ini that is read next, and that
                     // file is deleted once parsing ends.
                     Encrypt.DecryptFile(path + @"\config.ini.enc", "CONFIG_FILE_PASSWORD");
-                    StreamReader reader = new StreamReader(path + @"\config.ini", Encoding.GetEncoding(0x3a4));
-                    string str2 = reader.ReadToEnd();
+                    StreamReader reader = new StreamReader(path + @"\config.ini", Encoding.GetEncoding(932));
+                    string zenbuData = reader.ReadToEnd();
                     reader.Close();
                     // LF is removed first so that splitting on CR alone handles both CRLF and
                     // lone-CR line ends. A lone LF inside a value would join the two lines around
                     // it.
-                    str2 = str2.Replace("\n", "");
-                    foreach (string str in str2.Split(new char[] { '\r' }))
+                    zenbuData = zenbuData.Replace("\n", "");
+                    foreach (string line in zenbuData.Split(new char[] { '\r' }))
                     {
-                        char[] separator = new char[] { '=' };
                         // Trim removes leading and trailing spaces from the whole line, so a value
                         // that starts or ends with a space comes back without it.
-                        string[] strArray = str.Trim().Split(separator);
+                        string[] strArray = line.Trim().Split('=');
                         // A line such as "key=" splits into ["key",""] and passes this check, so
                         // the field is set to an empty string. Blank lines give a single element
                         // and are skipped.

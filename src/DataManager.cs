@@ -40,10 +40,10 @@ namespace WebBrowser
             {
                 // Files are named "<StoryID>_data.csv(.enc)", and StoryID is not checked before it
                 // is joined into the path.
-                string text = this.config.configPath + @"data\st";
-                if (!Directory.Exists(text))
+                string dir = this.config.configPath + @"data\st";
+                if (!Directory.Exists(dir))
                 {
-                    Directory.CreateDirectory(text);
+                    Directory.CreateDirectory(dir);
                 }
                 // An empty list deletes both the plain and the encrypted file, so the id then
                 // reads back as an empty list.
@@ -54,20 +54,20 @@ namespace WebBrowser
                     {
                         File.Delete(fileName);
                     }
-                    string fileName2 = this.config.configPath + @"data\st\" + StoryID + "_data.csv.enc";
-                    if (File.Exists(fileName2))
+                    string encFileName = this.config.configPath + @"data\st\" + StoryID + "_data.csv.enc";
+                    if (File.Exists(encFileName))
                     {
-                        File.Delete(fileName2);
+                        File.Delete(encFileName);
                     }
                 }
                 else
                 {
-                    string text2 = this.config.configPath + @"data\st\" + StoryID + "_data.csv";
+                    string fileName = this.config.configPath + @"data\st\" + StoryID + "_data.csv";
                     // The CSV is written in plain text, encrypted, and then the plain copy is
                     // removed. If encryption throws, the plain file stays.
-                    CSVUtil.CSVWrite(text2, datadataList);
+                    CSVUtil.CSVWrite(fileName, datadataList);
                     Encrypt.EncryptFile(this.config.configPath + @"data\st\" + StoryID + "_data.csv", "YOUR_SITE_DATA_PASSWORD");
-                    File.Delete(text2);
+                    File.Delete(fileName);
                 }
             }
             catch (Exception ex)
@@ -87,7 +87,7 @@ namespace WebBrowser
             {
                 try
                 {
-                    string text = this.config.configPath + @"data\st\" + StoryID + "_data.csv";
+                    string fileName = this.config.configPath + @"data\st\" + StoryID + "_data.csv";
                     // With no encrypted file, any existing plain CSV is read as it is and then
                     // deleted.
                     if (File.Exists(this.config.configPath + @"data\st\" + StoryID + "_data.csv.enc"))
@@ -95,10 +95,10 @@ namespace WebBrowser
                         Encrypt.DecryptFile(this.config.configPath + @"data\st\" + StoryID + "_data.csv.enc", "YOUR_SITE_DATA_PASSWORD");
                     }
                     // The config's dataminlenght value is passed to the reader unchanged.
-                    ArrayList result = CSVUtil.CSVRead(text, this.config.dataminlenght);
+                    ArrayList result = CSVUtil.CSVRead(fileName, this.config.dataminlenght);
                     // The decrypted copy is removed after reading; this line is skipped if reading
                     // throws.
-                    File.Delete(text);
+                    File.Delete(fileName);
                     return result;
                 }
                 catch (Exception ex)
@@ -108,8 +108,7 @@ namespace WebBrowser
                     MessageBox.Show("データ読込エラー3:" + ex.Message);
                 }
             }
-            ArrayList arrayList = new ArrayList();
-            return arrayList;
+            return new ArrayList();
         }
         /// <summary>
         /// インスタンスフィールド

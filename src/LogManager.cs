@@ -102,20 +102,20 @@ namespace WebBrowser
             TextFieldParser textFieldParser = null;
             try
             {
-                string text = this.config.configPath + "data";
-                if (!Directory.Exists(text))
+                string dir = this.config.configPath + "data";
+                if (!Directory.Exists(dir))
                 {
-                    Directory.CreateDirectory(text);
+                    Directory.CreateDirectory(dir);
                 }
                 // The tables are cleared before parsing, so rows removed from the file do not
                 // survive a reload.
                 this.SiteDataTable_Hompe.Clear();
                 this.SiteDataTable_Upload.Clear();
-                if (File.Exists(text + "\\log.csv"))
+                if (File.Exists(dir + "\\log.csv"))
                 {
                     // The CSV file is read in code page 932, with quoted fields and trimmed
                     // whitespace.
-                    textFieldParser = new TextFieldParser(text + "\\log.csv", Encoding.GetEncoding(932));
+                    textFieldParser = new TextFieldParser(dir + "\\log.csv", Encoding.GetEncoding(932));
                     textFieldParser.TextFieldType = FieldType.Delimited;
                     textFieldParser.Delimiters = new string[]
 					{
@@ -125,38 +125,38 @@ namespace WebBrowser
                     textFieldParser.TrimWhiteSpace = true;
                     while (!textFieldParser.EndOfData)
                     {
-                        string[] array = textFieldParser.ReadFields();
+                        string[] fields = textFieldParser.ReadFields();
                         // A three-column row gives only a page date. Rows with four or more
                         // columns also give an upload date, and rows with fewer than three columns
                         // are ignored.
-                        if (array.Length == 3)
+                        if (fields.Length == 3)
                         {
-                            string text2 = array[1];
-                            string text3 = array[2];
+                            string SiteID = fields[1];
+                            string hompeDate = fields[2];
                             // For a repeated site id, the last row in the file wins.
-                            if (this.SiteDataTable_Hompe.Contains(text2))
+                            if (this.SiteDataTable_Hompe.Contains(SiteID))
                             {
-                                this.SiteDataTable_Hompe.Remove(text2);
+                                this.SiteDataTable_Hompe.Remove(SiteID);
                             }
-                            this.SiteDataTable_Hompe[text2] = text3;
+                            this.SiteDataTable_Hompe[SiteID] = hompeDate;
                         }
                         else
                         {
-                            if (array.Length >= 4)
+                            if (fields.Length >= 4)
                             {
-                                string text4 = array[1];
-                                string text5 = array[2];
-                                string text6 = array[3];
-                                if (this.SiteDataTable_Hompe.Contains(text4))
+                                string SiteID = fields[1];
+                                string hompeDate = fields[2];
+                                string uploadDate = fields[3];
+                                if (this.SiteDataTable_Hompe.Contains(SiteID))
                                 {
-                                    this.SiteDataTable_Hompe.Remove(text4);
+                                    this.SiteDataTable_Hompe.Remove(SiteID);
                                 }
-                                this.SiteDataTable_Hompe[text4] = text5;
-                                if (this.SiteDataTable_Upload.Contains(text4))
+                                this.SiteDataTable_Hompe[SiteID] = hompeDate;
+                                if (this.SiteDataTable_Upload.Contains(SiteID))
                                 {
-                                    this.SiteDataTable_Upload.Remove(text4);
+                                    this.SiteDataTable_Upload.Remove(SiteID);
                                 }
-                                this.SiteDataTable_Upload[text4] = text6;
+                                this.SiteDataTable_Upload[SiteID] = uploadDate;
                             }
                         }
                     }
@@ -205,67 +205,67 @@ namespace WebBrowser
                 ArrayList arrayList = new ArrayList();
                 // The header row is parsed on load like any other row; its site id field is
                 // "サイトID".
-                string[] value = new string[]
+                string[] header = new string[]
 				{
 					"サイト名",
 					"サイトID",
 					"ホムペ作成情報",
 					"アップロード情報"
 				};
-                arrayList.Add(value);
+                arrayList.Add(header);
                 for (int i = 0; i < SiteNameIDList.Count; i++)
                 {
-                    string text = SiteNameIDList[i].ToString();
+                    string line = SiteNameIDList[i].ToString();
                     // Each entry must be "name<TAB>id[...]"; entries with fewer than two fields
                     // are dropped from the log.
-                    string[] array = text.Split(new char[]
+                    string[] fields = line.Split(new char[]
 					{
 						'\t'
 					});
-                    if (array.Length >= 2)
+                    if (fields.Length >= 2)
                     {
-                        string text2 = array[1];
-                        string value2 = array[0];
-                        string text3 = (string)NewSiteDataTable_Hompe[text2];
+                        string SiteID = fields[1];
+                        string SiteName = fields[0];
+                        string hompeDate = (string)NewSiteDataTable_Hompe[SiteID];
                         // A missing or empty new value falls back to the old value, so an empty
                         // string can never clear a logged date.
-                        if (text3 == null || "".Equals(text3))
+                        if (hompeDate == null || "".Equals(hompeDate))
                         {
-                            text3 = (string)this.SiteDataTable_Hompe[text2];
+                            hompeDate = (string)this.SiteDataTable_Hompe[SiteID];
                         }
-                        if (text3 == null)
+                        if (hompeDate == null)
                         {
-                            text3 = "";
+                            hompeDate = "";
                         }
-                        string text4 = (string)NewSiteDataTable_Upload[text2];
-                        if (text4 == null || "".Equals(text4))
+                        string uploadDate = (string)NewSiteDataTable_Upload[SiteID];
+                        if (uploadDate == null || "".Equals(uploadDate))
                         {
-                            text4 = (string)this.SiteDataTable_Upload[text2];
+                            uploadDate = (string)this.SiteDataTable_Upload[SiteID];
                         }
-                        if (text4 == null)
+                        if (uploadDate == null)
                         {
-                            text4 = "";
+                            uploadDate = "";
                         }
                         // The row order matches the four-column form that LoadOldData reads back.
-                        string[] value3 = new string[]
+                        string[] row = new string[]
 						{
-							value2,
-							text2,
-							text3,
-							text4
+							SiteName,
+							SiteID,
+							hompeDate,
+							uploadDate
 						};
-                        arrayList.Add(value3);
+                        arrayList.Add(row);
                     }
                 }
-                string text5 = this.config.configPath + "data";
-                if (!Directory.Exists(text5))
+                string dir = this.config.configPath + "data";
+                if (!Directory.Exists(dir))
                 {
-                    Directory.CreateDirectory(text5);
+                    Directory.CreateDirectory(dir);
                 }
-                string text6 = text5 + "\\log.csv";
+                string path = dir + "\\log.csv";
                 // The file is rewritten only from sites in SiteNameIDList; ids that are not in the
                 // list are not written again.
-                CSVUtil.CSVWrite(text6, arrayList);
+                CSVUtil.CSVWrite(path, arrayList);
                 // Reloading makes the in-memory tables match what was just written.
                 this.LoadOldData();
             }

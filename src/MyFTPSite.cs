@@ -25,19 +25,19 @@ namespace WebBrowser
             {
                 Encrypt.DecryptFile(this.config.configPath + @"data\param\ftp.ini.enc", "YOUR_FTP_LIST_PASSWORD");
                 StreamReader streamReader = new StreamReader(this.config.configPath + @"data\param\ftp.ini", Encoding.GetEncoding(932));
-                string s = streamReader.ReadToEnd();
+                string zenbuData = streamReader.ReadToEnd();
                 streamReader.Close();
-                s = s.Replace("\n", "");
-                foreach (string line in s.Split(new char[] { '\r' }))
+                zenbuData = zenbuData.Replace("\n", "");
+                foreach (string line in zenbuData.Split(new char[] { '\r' }))
                 {
                     // 0 kind, 1 host, 2 user, 3 password, 4 folder, 5 passive, 6 password_off,
                     // optional 7 FTPS. The key joins host, user and folder, as FTPForm2 looks it up.
-                    string text = line.Trim();
-                    string[] array = text.Split(new char[] { '\t' });
-                    if (array.Length >= 7)
+                    string entry = line.Trim();
+                    string[] fields = entry.Split(new char[] { '\t' });
+                    if (fields.Length >= 7)
                     {
-                        this.siteArrayList.Add(text);
-                        this.siteHashTable[array[1] + array[2] + array[4]] = array[1];
+                        this.siteArrayList.Add(entry);
+                        this.siteHashTable[fields[1] + fields[2] + fields[4]] = fields[1];
                     }
                 }
                 File.Delete(this.config.configPath + @"data\param\ftp.ini");
@@ -49,18 +49,18 @@ namespace WebBrowser
         public void Save()
         {
             // Written in list order, not sorted, so moves made with ▲ and ▼ survive.
-            string text = "";
+            string zenbuData = "";
             for (int i = 0; i < this.siteArrayList.Count; i++)
             {
-                text = text + this.siteArrayList[i] + "\r\n";
+                zenbuData = zenbuData + this.siteArrayList[i] + "\r\n";
             }
-            string text2 = this.config.configPath + @"data\param";
-            if (!Directory.Exists(text2))
+            string dir = this.config.configPath + @"data\param";
+            if (!Directory.Exists(dir))
             {
-                Directory.CreateDirectory(text2);
+                Directory.CreateDirectory(dir);
             }
             StreamWriter streamWriter = new StreamWriter(this.config.configPath + @"data\param\ftp.ini", false, Encoding.GetEncoding(932));
-            streamWriter.Write(text);
+            streamWriter.Write(zenbuData);
             streamWriter.Close();
             Encrypt.EncryptFile(this.config.configPath + @"data\param\ftp.ini", "YOUR_FTP_LIST_PASSWORD");
             File.Delete(this.config.configPath + @"data\param\ftp.ini");

@@ -38,58 +38,56 @@ namespace WebBrowser
                 // Code page 932 is used for reading; Save writes with the same encoding, so the
                 // two must stay in step.
                 StreamReader streamReader = new StreamReader(this.config.configPath + @"data\param\st.ini", Encoding.GetEncoding(932));
-                string s = streamReader.ReadToEnd();
+                string zenbuData = streamReader.ReadToEnd();
                 streamReader.Close();
                 // Line feeds are removed and the text is split on carriage returns, so both CRLF
                 // and lone CR line endings give one entry per line.
-                s = s.Replace("\n", "");
-                string[] array = s.Split(new char[]
+                zenbuData = zenbuData.Replace("\n", "");
+                string[] lines = zenbuData.Split(new char[]
                 {
                     '\r'
                 });
-                string[] array2 = array;
-                for (int i = 0; i < array2.Length; i++)
+                for (int i = 0; i < lines.Length; i++)
                 {
-                    string s2 = array2[i];
-                    string text = s2.Trim();
+                    string line = lines[i].Trim();
                     // Each line is tab separated: field 0 is stored as the value in siteHashTable
                     // and field 1 is used as the key and the data id. Lines with fewer than three
                     // fields, including blank lines, are skipped.
-                    string[] array3 = text.Split(new char[]
+                    string[] fields = line.Split(new char[]
                     {
                         '\t'
                     });
-                    if (array3.Length >= 3)
+                    if (fields.Length >= 3)
                     {
-                        string text2 = array3[0];
-                        string text3 = array3[1];
+                        string SiteName = fields[0];
+                        string SiteID = fields[1];
                         // siteArrayList keeps the whole trimmed line, so Save writes back every
                         // field unchanged.
-                        this.siteArrayList.Add(text);
+                        this.siteArrayList.Add(line);
                         // The key is lower-cased, so lookups by field 1 ignore case. A repeated
                         // key keeps the value from the last line that has it.
-                        this.siteHashTable[text3.ToLower()] = text2;
+                        this.siteHashTable[SiteID.ToLower()] = SiteName;
                         // GetDataDataArray returns an empty list rather than null when there is no
                         // data directory, so a site with no data still gets the "x" header row
                         // below.
-                        ArrayList dataDataArray = this.dataManager.GetDataDataArray(text3);
+                        ArrayList dataDataArray = this.dataManager.GetDataDataArray(SiteID);
                         if (dataDataArray != null)
                         {
                             // The header row has "x" in the index column; the rows after it carry
                             // the row index j and the first column of that data row.
-                            this.siteArrayList2.Add(text + "\tx\t");
+                            this.siteArrayList2.Add(line + "\tx\t");
                             for (int j = 0; j < dataDataArray.Count; j++)
                             {
-                                string[] array4 = (string[])dataDataArray[j];
-                                if (array4.Length > 0)
+                                string[] row = (string[])dataDataArray[j];
+                                if (row.Length > 0)
                                 {
                                     this.siteArrayList2.Add(string.Concat(new object[]
                                     {
-                                        text,
+                                        line,
                                         "\t",
                                         j,
                                         "\t",
-                                        array4[0]
+                                        row[0]
                                     }));
                                 }
                                 else
@@ -98,7 +96,7 @@ namespace WebBrowser
                                     // empty value after the last tab.
                                     this.siteArrayList2.Add(string.Concat(new object[]
                                     {
-                                        text,
+                                        line,
                                         "\t",
                                         j,
                                         "\t"
@@ -120,23 +118,23 @@ namespace WebBrowser
         {
             // The lines are sorted ordinally before writing, so the saved order does not depend on
             // the order in which sites were added.
-            string[] array = (string[])this.siteArrayList.ToArray(typeof(string));
-            Array.Sort<string>(array);
-            string text = "";
-            for (int i = 0; i < array.Length; i++)
+            string[] lines = (string[])this.siteArrayList.ToArray(typeof(string));
+            Array.Sort<string>(lines);
+            string zenbuData = "";
+            for (int i = 0; i < lines.Length; i++)
             {
                 // Every line ends in CRLF, which Load splits back apart.
-                text = text + array[i] + "\r\n";
+                zenbuData = zenbuData + lines[i] + "\r\n";
             }
-            string text2 = this.config.configPath + @"data\param";
-            if (!Directory.Exists(text2))
+            string dir = this.config.configPath + @"data\param";
+            if (!Directory.Exists(dir))
             {
-                Directory.CreateDirectory(text2);
+                Directory.CreateDirectory(dir);
             }
             // The file is overwritten, not appended to, and is written in code page 932 to match
             // Load.
             StreamWriter streamWriter = new StreamWriter(this.config.configPath + @"data\param\st.ini", false, Encoding.GetEncoding(932));
-            streamWriter.Write(text);
+            streamWriter.Write(zenbuData);
             streamWriter.Close();
             Encrypt.EncryptFile(this.config.configPath + @"data\param\st.ini", "YOUR_SITE_LIST_PASSWORD");
             // Only the encrypted file is left on disk after saving.
