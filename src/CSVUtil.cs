@@ -43,7 +43,7 @@ namespace WebBrowser
 					string[] line_data = (string[]) arrayList[i];
 
 					for (int j = 0; j < line_data.Length; j++) {
-						string str = (string) line_data[j];
+						string str = line_data[j];
 
 						// A space or ideographic space right before a line break is swapped for a
 						// marker so it survives the round trip; CSVRead turns it back. Example: "a
@@ -115,7 +115,7 @@ namespace WebBrowser
 					string[] line_data = (string[]) arrayList[i];
 
 					for (int j = 0; j < line_data.Length; j++) {
-						string str = (string) line_data[j];
+						string str = line_data[j];
 
 						str = str.Replace(" \r\n", "%SPC1%\r\n"); // " "
 						str = str.Replace("　\r\n", "%SPC2%\r\n"); // "　"
@@ -179,7 +179,7 @@ namespace WebBrowser
 					string[] line_data = (string[]) arrayList[i];
 
 					for (int j = 0; j < line_data.Length; j++) {
-						string str = (string) line_data[j];
+						string str = line_data[j];
 
 						str = str.Replace(" \r\n", "%SPC1%\r\n"); // 半角スペース
 						str = str.Replace("　\r\n", "%SPC2%\r\n"); // 全角スペース

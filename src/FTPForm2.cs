@@ -1461,7 +1461,7 @@ namespace WebBrowser
                                     findPos = readData.IndexOf("]", findPos + 1);
                                     // The body runs up to the next header, or to the end of the
                                     // text for the last section.
-                                    int endPos = (int)(readData.IndexOf(FFFTP_Server, findPos + 1));
+                                    int endPos = readData.IndexOf(FFFTP_Server, findPos + 1);
                                     if (endPos == -1)
                                     {
                                         endPos = readData.Length;

@@ -13,7 +13,7 @@ namespace WebBrowser
 
         public void SetfromDirName(string fromDirName)
         {
-            this.fromDirName = fromDirName;;
+            this.fromDirName = fromDirName;
         }
         
         public string GetfromDirName()
@@ -25,7 +25,7 @@ namespace WebBrowser
         
         public void SettoDirName(string toDirName)
         {
-            this.toDirName = toDirName;;
+            this.toDirName = toDirName;
         }
         
         public string GettoDirName()
@@ -64,7 +64,7 @@ namespace WebBrowser
 
         public void Setextensions(string[] extensions)
         {
-            this.extensions = extensions;;
+            this.extensions = extensions;
         }
         
         public string[] Getextensions()

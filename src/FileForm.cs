@@ -173,11 +173,11 @@ namespace WebBrowser
 			
 						MethodInvoker mi = null;
 			
-						string SiteID = (string)FileData.GetSiteID();
-						string SiteName =(string)FileData.GetSiteName();
+						string SiteID = FileData.GetSiteID();
+						string SiteName = FileData.GetSiteName();
 			
-						string fromDirName = (string)FileData.GetfromDirName();
-						string toDirName = (string)FileData.GettoDirName();
+						string fromDirName = FileData.GetfromDirName();
+						string toDirName = FileData.GettoDirName();
 						string[] extensions = FileData.Getextensions();
 						string[] replace_string = FileData.Getreplace_string();
 						string[] replace_extensions = FileData.Getreplace_extensions();
@@ -287,8 +287,8 @@ namespace WebBrowser
 					if(FileData==null){
 						break;
 					}
-					string SiteID = (string)FileData.GetSiteID();
-					string SiteName =(string)FileData.GetSiteName();
+					string SiteID = FileData.GetSiteID();
+					string SiteName = FileData.GetSiteName();
 					string Time  = (string)LogTable_Time[SiteID];
 					string NG  = (string)LogTable_NG[SiteID];
 					if(LogTable_Info.Contains(SiteID)){

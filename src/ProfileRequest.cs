@@ -111,7 +111,7 @@ namespace WebBrowser {
 
         public void setPOST_JAVASCRIPT_METHOD(string POST_JAVASCRIPT_METHOD)
         {
-            this.POST_JAVASCRIPT_METHOD = POST_JAVASCRIPT_METHOD;;
+            this.POST_JAVASCRIPT_METHOD = POST_JAVASCRIPT_METHOD;
         }
         
         public string getPOST_JAVASCRIPT_METHOD()

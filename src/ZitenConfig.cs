@@ -182,7 +182,7 @@ namespace WebBrowser
 						
 						// The whole line is trimmed, so spaces around the key and at the end of
 						// the value are lost.
-						string line_trim = line.Trim();; // 前後の空白、復帰を削除する
+						string line_trim = line.Trim(); // 前後の空白、復帰を削除する
 					
 						
 						string[] data_array = line_trim.Split('=');
