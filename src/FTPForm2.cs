@@ -58,8 +58,8 @@ namespace WebBrowser
             ServerKind_cmb.SelectedIndex = 0;
             for (int i = 0; i < ServerKind_cmb.Items.Count; i++)
             {
-                string str1 = ServerKind_cmb.Items[i].ToString();
-                if (str1.Equals(config.ftpKind))
+                string kind = ServerKind_cmb.Items[i].ToString();
+                if (kind.Equals(config.ftpKind))
                 {
                     ServerKind_cmb.SelectedIndex=i;
                 }
@@ -649,19 +649,19 @@ namespace WebBrowser
 
             for (int i = 0; i < myFTPSite.siteArrayList.Count; i++)
             {
-                string str1 = myFTPSite.siteArrayList[i].ToString();
+                string record = myFTPSite.siteArrayList[i].ToString();
 
-                string[] str2 = str1.Split(new char[1] { '\t' });
+                string[] fields = record.Split(new char[1] { '\t' });
                 // Seven fields are needed to read host (1), user (2) and folder (4). The grid
                 // shows only these three columns.
-                if (str2.Length >= 7)
+                if (fields.Length >= 7)
                 {
-                    this.dataGridView2.Rows.Add(str2[1]
-                                                , str2[2]
-                                                , str2[4]
+                    this.dataGridView2.Rows.Add(fields[1]
+                                                , fields[2]
+                                                , fields[4]
                                                 );
 
-                    if (str2.Length >= 3)
+                    if (fields.Length >= 3)
                     {
                         try
                         {
@@ -701,14 +701,14 @@ namespace WebBrowser
             {
                 ftpPassword_txt.Text = opDlg.FileName;
 
-                string[] str = opDlg.FileName.Split(new char[] { '\\' });
-                string nname = "";
-                for (int i = 0; i < str.Length - 1; i++)
+                string[] parts = opDlg.FileName.Split(new char[] { '\\' });
+                string folder = "";
+                for (int i = 0; i < parts.Length - 1; i++)
                 {
-                    nname += str[i] + "\\";
+                    folder += parts[i] + "\\";
                 }
 
-                config.SelectedPath = nname;
+                config.SelectedPath = folder;
                 config.Save();
 
 
@@ -958,15 +958,15 @@ namespace WebBrowser
                         int j = 0;
                         for (int i = 0; i < myFTPSite.siteArrayList.Count; i++)
                         {
-                            string str1 = myFTPSite.siteArrayList[i].ToString();
+                            string record = myFTPSite.siteArrayList[i].ToString();
 
-                            string[] str2 = str1.Split(new char[1] { '\t' });
-                            if (str2.Length >= 7)
+                            string[] fields = record.Split(new char[1] { '\t' });
+                            if (fields.Length >= 7)
                             {
                                 // Rebuilds the list in its original order and swaps in the new
                                 // record only where host + user + folder match. j remembers that
                                 // row so it can be reselected after the grid is refilled.
-                                if ((str2[1] + str2[2] + str2[4]).Equals(ftpHost + ftpUser + ftpDir))
+                                if ((fields[1] + fields[2] + fields[4]).Equals(ftpHost + ftpUser + ftpDir))
                                 {
                                     j = i;
                                     list.Add(ftpKind
@@ -982,7 +982,7 @@ namespace WebBrowser
                                 }
                                 else
                                 {
-                                    list.Add(str1);
+                                    list.Add(record);
                                 }
 
                             }
@@ -1149,23 +1149,23 @@ namespace WebBrowser
             int index = dataGridView2.SelectedRows[0].Index;
             if ((myFTPSite.siteArrayList.Count > 0) && myFTPSite.siteArrayList.Count > index)
             {
-                string str = myFTPSite.siteArrayList[index].ToString();
-                string[] str2 = str.Split(new char[1] { '\t' });
-                if (str2.Length >= 7)
+                string record = myFTPSite.siteArrayList[index].ToString();
+                string[] fields = record.Split(new char[1] { '\t' });
+                if (fields.Length >= 7)
                 {
-                    string ftpKind = str2[0];
-                    string ftpHost = str2[1];
-                    string ftpUser = str2[2];
-                    string ftpPassword = str2[3];
-                    string ftpDir = str2[4];
-                    string ftpPassive = str2[5];
-                    string password_off = str2[6];
+                    string ftpKind = fields[0];
+                    string ftpHost = fields[1];
+                    string ftpUser = fields[2];
+                    string ftpPassword = fields[3];
+                    string ftpDir = fields[4];
+                    string ftpPassive = fields[5];
+                    string password_off = fields[6];
                     // Entries saved with only 7 fields have no FTPS flag. An empty value leaves
                     // the box unchecked.
                     string ftpFTPES = "";
-                    if (str2.Length >= 8)
+                    if (fields.Length >= 8)
                     {
-                        ftpFTPES = str2[7];
+                        ftpFTPES = fields[7];
                     }
 
                     // The kind must be selected before the text boxes are filled, because the kind
@@ -1173,8 +1173,8 @@ namespace WebBrowser
                     // matches, the current kind stays selected and the fields are still filled.
                     for (int i = 0; i < ServerKind_cmb.Items.Count; i++)
                     {
-                        string str1 = ServerKind_cmb.Items[i].ToString();
-                        if (str1.Equals(ftpKind))
+                        string kind = ServerKind_cmb.Items[i].ToString();
+                        if (kind.Equals(ftpKind))
                         {
                             ServerKind_cmb.SelectedIndex = i;
                         }
@@ -1232,9 +1232,9 @@ namespace WebBrowser
 
 
 
-                string str1 = myFTPSite.siteArrayList[index].ToString();
+                string selected = myFTPSite.siteArrayList[index].ToString();
 
-                string str3 = "";
+                string neighbour = "";
                 // The first row cannot move up; nothing changes and nothing is saved.
                 if (index > 0)
                 {
@@ -1242,23 +1242,23 @@ namespace WebBrowser
                     int j = 0;
                     for (int i = 0; i < myFTPSite.siteArrayList.Count; i++)
                     {
-                        string str = myFTPSite.siteArrayList[i].ToString();
-                        // Writes the selected record at the previous slot. str3 keeps the
-                        // neighbour, which is written into the selected slot on the next pass.
+                        string record = myFTPSite.siteArrayList[i].ToString();
+                        // Writes the selected record at the previous slot. neighbour keeps the
+                        // record it replaces, which goes into the selected slot on the next pass.
                         // Example: [A,B,C] with index 2 gives [A,C,B], and j = 1.
                         if (i == (index - 1))
                         {
                             j = i;
-                            str3 = str;
-                            list.Add(str1);
+                            neighbour = record;
+                            list.Add(selected);
                         }
                         else if (i == index)
                         {
-                            list.Add(str3);
+                            list.Add(neighbour);
                         }
                         else
                         {
-                            list.Add(str);
+                            list.Add(record);
                         }
                     }
                     myFTPSite.siteArrayList.Clear();
@@ -1286,9 +1286,9 @@ namespace WebBrowser
                 {
                     return;
                 }
-                string str1 = myFTPSite.siteArrayList[index].ToString();
+                string selected = myFTPSite.siteArrayList[index].ToString();
 
-                string str3 = "";
+                string neighbour = "";
                 // The last row cannot move down. This check also keeps i + 1 in range below.
                 if (index < (myFTPSite.siteArrayList.Count - 1))
                 {
@@ -1296,23 +1296,23 @@ namespace WebBrowser
                     int j = 0;
                     for (int i = 0; i < myFTPSite.siteArrayList.Count; i++)
                     {
-                        string str = myFTPSite.siteArrayList[i].ToString();
+                        string record = myFTPSite.siteArrayList[i].ToString();
                         if (i == index)
                         {
                             // Reads the next record directly, and the selected one goes into the
                             // following slot. Example: [A,B,C] with index 0 gives [B,A,C], and j =
                             // 1.
-                            str3 = myFTPSite.siteArrayList[i + 1].ToString();
-                            list.Add(str3);
+                            neighbour = myFTPSite.siteArrayList[i + 1].ToString();
+                            list.Add(neighbour);
                         }
                         else if (i == (index + 1))
                         {
                             j = i;
-                            list.Add(str1);
+                            list.Add(selected);
                         }
                         else
                         {
-                            list.Add(str);
+                            list.Add(record);
                         }
                     }
                     myFTPSite.siteArrayList.Clear();
@@ -1361,17 +1361,13 @@ namespace WebBrowser
             string basedir = config.SelectedPath;
             if ((System.IO.Directory.Exists(basedir)) == false)
             {
-                string str = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
-
-                basedir = str;
+                basedir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
 
             }
             else if (basedir.Equals("") || basedir.Equals("."))
             {
 
-                string str = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
-
-                basedir = str;
+                basedir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
 
             }
             OpenFileDialog opDlg = new OpenFileDialog();
@@ -1393,14 +1389,14 @@ namespace WebBrowser
 
                 // Drops the file name and keeps the folder with a trailing backslash. Example:
                 // "C:\data\FFFTP.reg" gives "C:\data\".
-                string[] str = opDlg.FileName.Split(new char[] { '\\' });
-                string nname = "";
-                for (int i = 0; i < str.Length - 1; i++)
+                string[] parts = opDlg.FileName.Split(new char[] { '\\' });
+                string folder = "";
+                for (int i = 0; i < parts.Length - 1; i++)
                 {
-                    nname += str[i] + "\\";
+                    folder += parts[i] + "\\";
                 }
 
-                config.SelectedPath = nname;
+                config.SelectedPath = folder;
                 config.Save();
 
                 try
@@ -1467,39 +1463,39 @@ namespace WebBrowser
                                         endPos = readData.Length;
                                     }
                                     pointer = (findPos + 1);
-                                    string str1 = readData.Substring(pointer, endPos - pointer);
+                                    string section = readData.Substring(pointer, endPos - pointer);
 
-                                    str1 = str1.Trim();
+                                    section = section.Trim();
 
                                     // Splits on '\r' only. The '\n' left at the start of each
                                     // piece is removed by the Trim below.
-                                    string[] str2 = str1.Split(new char[] { '\r' });
+                                    string[] lines = section.Split(new char[] { '\r' });
 
                                     string hostName = "";
                                     string userName = "";
                                     string dirName = "";
 
-                                    for (int i = 0; i < str2.Length; i++)
+                                    for (int i = 0; i < lines.Length; i++)
                                     {
-                                        str2[i] = str2[i].Trim();
+                                        lines[i] = lines[i].Trim();
                                         // A value that itself contains '=' is split into several
                                         // parts. GetValue joins them back together.
-                                        string[] str3 = str2[i].Split(new char[] { '=' });
+                                        string[] pair = lines[i].Split(new char[] { '=' });
 
-                                        if (str3.Length >= 2)
+                                        if (pair.Length >= 2)
                                         {
-                                            string key = str3[0];
+                                            string key = pair[0];
                                             if (key.Equals("\"HostAdrs\""))
                                             {
-                                                hostName = GetValue(str3);
+                                                hostName = GetValue(pair);
                                             }
                                             else if (key.Equals("\"UserName\""))
                                             {
-                                                userName = GetValue(str3);
+                                                userName = GetValue(pair);
                                             }
                                             else if (key.Equals("\"RemoteDir\""))
                                             {
-                                                dirName = GetValue(str3);
+                                                dirName = GetValue(pair);
                                             }
                                         }
                                     }
@@ -1594,17 +1590,17 @@ namespace WebBrowser
             {
                 for (int j = 0; j < list.Count; j++)
                 {
-                    string str = list[j].ToString();
-                    string[] str2 = str.Split(new char[1] { '\t' });
+                    string item = list[j].ToString();
+                    string[] fields = item.Split(new char[1] { '\t' });
 
                     // Anything that does not split into exactly three parts is ignored.
-                    if (str2.Length == 3)
+                    if (fields.Length == 3)
                     {
                         string ftpKind = "指定しない";
-                        string ftpHost = str2[0];
-                        string ftpUser = str2[1];
+                        string ftpHost = fields[0];
+                        string ftpUser = fields[1];
                         string ftpPassword = "";
-                        string ftpDir = str2[2];
+                        string ftpDir = fields[2];
                         string ftpPassive = "0";
                         string password_off = "0";
 
@@ -1639,8 +1635,8 @@ namespace WebBrowser
                                     ArrayList list2 = new ArrayList();
                                     for (int i = 0; i < myFTPSite.siteArrayList.Count; i++)
                                     {
-                                        string str1 = myFTPSite.siteArrayList[i].ToString();
-                                        list2.Add(str1);
+                                        string record = myFTPSite.siteArrayList[i].ToString();
+                                        list2.Add(record);
 
                                         if (i == index)
                                         {
@@ -1713,17 +1709,13 @@ namespace WebBrowser
                 string basedir = config.SelectedPath;
                 if ((System.IO.Directory.Exists(basedir)) == false)
                 {
-                    string str = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
-
-                    basedir = str;
+                    basedir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
 
                 }
                 else if (basedir.Equals("") || basedir.Equals("."))
                 {
 
-                    string str = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
-
-                    basedir = str;
+                    basedir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
 
                 }
 
@@ -1754,14 +1746,14 @@ namespace WebBrowser
                 if (svDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
                     strFileName = svDialog.FileName;
-                    string[] str = svDialog.FileName.Split(new char[] { '\\' });
-                    string nname = "";
-                    for (int i = 0; i < str.Length - 1; i++)
+                    string[] parts = svDialog.FileName.Split(new char[] { '\\' });
+                    string folder = "";
+                    for (int i = 0; i < parts.Length - 1; i++)
                     {
-                        nname += str[i] + "\\";
+                        folder += parts[i] + "\\";
                     }
 
-                    config.SelectedPath = nname;
+                    config.SelectedPath = folder;
                     config.Save();
                 }
                 else
@@ -1778,7 +1770,7 @@ namespace WebBrowser
 
                 // The header names all eight record fields in stored order. The import recognizes
                 // this row by its first column and skips it.
-                string[] str2 = new string[8] { "ｻｰﾊﾞの種類", 
+                string[] header = new string[8] { "ｻｰﾊﾞの種類", 
                                              "FTPｻｰﾊﾞ名",
                                              "FTPﾕｰｻﾞ名",
                                              "FTPﾊﾟｽﾜｰﾄﾞ",
@@ -1793,15 +1785,15 @@ namespace WebBrowser
                 System.Text.Encoding sjisEnc = System.Text.Encoding.GetEncoding("Shift_JIS");
                 // Shift_JIS, which matches the code page 932 that the CSV import reads with. The
                 // second argument false overwrites an existing file.
-                System.IO.StreamWriter sr
+                System.IO.StreamWriter sw
                     = new System.IO.StreamWriter(strFileName, false, sjisEnc);
 
                 //フィールドを書き込む
 
-                for (int i = 0; i < str2.Length; i++)
+                for (int i = 0; i < header.Length; i++)
                 {
                     //フィールドを取得する
-                    string field = str2[i];
+                    string field = header[i];
                     //"で囲む必要があるか
                     if (field.IndexOf('"') > -1 ||
                         field.IndexOf(',') > -1 ||
@@ -1823,32 +1815,32 @@ namespace WebBrowser
                         //"で囲む
                         field = "\"" + field + "\"";
                     }
-                    sr.Write(field);
+                    sw.Write(field);
                     //最後の項目以外の後には、カンマを付加
-                    if ((str2.Length - 1) > i)
+                    if ((header.Length - 1) > i)
                     {
-                        sr.Write(',');
+                        sw.Write(',');
                     }
                 }
                 // Rows end with CRLF.
-                sr.Write("\r\n");
+                sw.Write("\r\n");
 
 
 
                 for (int j = 0; j < myFTPSite.siteArrayList.Count; j++)
                 {
-                    string str = myFTPSite.siteArrayList[j].ToString();
-                    string[] str3 = str.Split(new char[1] { '\t' });
+                    string record = myFTPSite.siteArrayList[j].ToString();
+                    string[] fields = record.Split(new char[1] { '\t' });
 
 
                     // Shorter records are left out. Every field of a kept record is written, so a
                     // row has 7 or 8 columns.
-                    if (str3.Length >= 7)
+                    if (fields.Length >= 7)
                     {
-                        for (int i = 0; i < str3.Length; i++)
+                        for (int i = 0; i < fields.Length; i++)
                         {
                             //フィールドを取得する
-                            string field = str3[i];
+                            string field = fields[i];
                             //"で囲む必要があるか
                             if (field.IndexOf('"') > -1 ||
                                 field.IndexOf(',') > -1 ||
@@ -1867,28 +1859,28 @@ namespace WebBrowser
                                 //"で囲む
                                 field = "\"" + field + "\"";
                             }
-                            sr.Write(field);
+                            sw.Write(field);
                             //最後の項目以外の後には、カンマを付加
-                            if ((str3.Length - 1) > i)
+                            if ((fields.Length - 1) > i)
                             {
-                                sr.Write(',');
+                                sw.Write(',');
                             }
 
-                            if ((i == 3) && (str3.Length == 4))
+                            if ((i == 3) && (fields.Length == 4))
                             {
                                 // メモ欄を追加
-                                sr.Write(",#FFFFFF");
+                                sw.Write(",#FFFFFF");
                             }
 
                         }
-                        sr.Write("\r\n");
+                        sw.Write("\r\n");
 
                     }
 
                 }
 
                 //閉じる
-                sr.Close();
+                sw.Close();
 
                 System.Windows.Forms.MessageBox.Show("CSVファイル出力完了", "確認");
             }
@@ -1912,17 +1904,13 @@ namespace WebBrowser
                 string basedir = config.SelectedPath;
                 if ((System.IO.Directory.Exists(basedir)) == false)
                 {
-                    string str = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
-
-                    basedir = str;
+                    basedir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
 
                 }
                 else if (basedir.Equals("") || basedir.Equals("."))
                 {
 
-                    string str = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
-
-                    basedir = str;
+                    basedir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
 
                 }
 
@@ -1947,14 +1935,14 @@ namespace WebBrowser
                 if (opDlg.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
                     strFileName = opDlg.FileName;
-                    string[] str = opDlg.FileName.Split(new char[] { '\\' });
-                    string nname = "";
-                    for (int i = 0; i < str.Length - 1; i++)
+                    string[] parts = opDlg.FileName.Split(new char[] { '\\' });
+                    string folder = "";
+                    for (int i = 0; i < parts.Length - 1; i++)
                     {
-                        nname += str[i] + "\\";
+                        folder += parts[i] + "\\";
                     }
 
-                    config.SelectedPath = nname;
+                    config.SelectedPath = folder;
                     config.Save();
                 }
                 else
@@ -1970,10 +1958,9 @@ namespace WebBrowser
                 {
                     ArrayList list = new ArrayList();
 
-                    string csvFile = strFileName;
                     //ファイルから読み込むときはエンコーディングを指定
                     tfp
-                        = new TextFieldParser(csvFile, System.Text.Encoding.GetEncoding(932));
+                        = new TextFieldParser(strFileName, System.Text.Encoding.GetEncoding(932));
                     //フィールドが文字で区切られているとき
                     tfp.TextFieldType = FieldType.Delimited;
                     //区切り文字を,とする
@@ -2045,8 +2032,8 @@ namespace WebBrowser
                                             ArrayList list2 = new ArrayList();
                                             for (int i = 0; i < myFTPSite.siteArrayList.Count; i++)
                                             {
-                                                string str1 = myFTPSite.siteArrayList[i].ToString();
-                                                list2.Add(str1);
+                                                string record = myFTPSite.siteArrayList[i].ToString();
+                                                list2.Add(record);
 
                                                 if (i == index)
                                                 {
