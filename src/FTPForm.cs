@@ -175,21 +175,21 @@ namespace WebBrowser
 		/// <summary>
 		/// Appends to the site's error text with "/" as separator. "A" followed by "B" gives "A/B".
 		/// </summary>
-		private void SetErrorLog(string SiteID,string str2)
+		private void SetErrorLog(string SiteID,string message)
 		{
-			string str = "";
+			string log = "";
 			if(LogTable_NG.Contains(SiteID))
 			{
-				str = (string) LogTable_NG[SiteID];
+				log = (string) LogTable_NG[SiteID];
 				LogTable_NG.Remove(SiteID);
 			}
-			if(!"".Equals(str))
+			if(!"".Equals(log))
 			{
-				str = str + "/";
+				log = log + "/";
 			}
-			str = str + str2;
+			log = log + message;
  			
-			LogTable_NG[SiteID] = str;
+			LogTable_NG[SiteID] = log;
 		}
 
 		private void 終了ToolStripMenuItem1_Click(object sender, EventArgs e)
@@ -773,7 +773,7 @@ namespace WebBrowser
 						{
 							ftpRes = (FtpWebResponse)ftpReq.GetResponse();
 						}
-						string rrr = ftpRes.StatusCode.ToString();
+						ftpRes.StatusCode.ToString();
 						ftpRes.Close();
 					}
 				}
@@ -893,8 +893,6 @@ namespace WebBrowser
 					{
 					}
 
-					String FullName = FilePath;
-
 					
 					Uri URIUpload = new Uri(uploadPath);
 					if(ftpReq == null)
@@ -904,20 +902,20 @@ namespace WebBrowser
 					ftpReq.Credentials = new NetworkCredential(username, password);
 					ftpReq.Method = System.Net.WebRequestMethods.Ftp.UploadFile; 
 					
-					string FL = System.IO.Path.GetExtension(FilePath);
-					FL = FL.ToLower();
+					string extension = System.IO.Path.GetExtension(FilePath);
+					extension = extension.ToLower();
 					// Only the file's own extension counts, so a folder named "x.txt" or a file
 					// such as "a.plist" still goes binary.
-					if(FL.Equals(".txt") 
-					  || FL.Equals(".html")
-					  || FL.Equals(".htm")
-					  || FL.Equals(".php")
-					  || FL.Equals(".cgi")
-					  || FL.Equals(".jsp")
-					  || FL.Equals(".xml")
-					  || FL.Equals(".pl")
-					  || FL.Equals(".bak")
-					  || FL.Equals(".aspx")
+					if(extension.Equals(".txt") 
+					  || extension.Equals(".html")
+					  || extension.Equals(".htm")
+					  || extension.Equals(".php")
+					  || extension.Equals(".cgi")
+					  || extension.Equals(".jsp")
+					  || extension.Equals(".xml")
+					  || extension.Equals(".pl")
+					  || extension.Equals(".bak")
+					  || extension.Equals(".aspx")
 					  )
 					{
 						ftpReq.UseBinary = false;
@@ -943,7 +941,7 @@ namespace WebBrowser
 					}
 					if(fs == null)
 					{
-						fs = new FileStream(FullName , FileMode.Open,FileAccess.Read);
+						fs = new FileStream(FilePath , FileMode.Open,FileAccess.Read);
 					}
 					int readSize = 0;
 					byte[] buffer = new byte[1024];
@@ -963,7 +961,7 @@ namespace WebBrowser
 					{
 						ftpRes = (FtpWebResponse)ftpReq.GetResponse();
 					}
-					string rrr = ftpRes.StatusCode.ToString();
+					ftpRes.StatusCode.ToString();
 					ftpRes.Close();
 				}
 				return true;

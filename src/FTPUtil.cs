@@ -229,7 +229,6 @@ namespace WebBrowser
                 //ファイル保存処理を記述
                 if (IsUpload)
                 {
-                    string strUploadPath = FilePath;
                     //FtpWebRequest.Createメソッドでインスタンスを取得します
                     Uri u = new Uri(uriString);
                     FtpWebRequest ftp = (FtpWebRequest)WebRequest.Create(u);
@@ -239,20 +238,20 @@ namespace WebBrowser
                     ftp.Method = WebRequestMethods.Ftp.UploadFile;
 
                     //拡張子を指定し、テキストorバイナリで転送する
-                    string tmpStrUploadPath = Path.GetExtension(FilePath);
-                    tmpStrUploadPath = tmpStrUploadPath.ToLower();
+                    string extension = Path.GetExtension(FilePath);
+                    extension = extension.ToLower();
                     // Uses text mode when the file's own extension is one of these; any other file
                     // goes binary, whatever its folder is called. In text mode the server may
                     // convert line endings.
-                    if (tmpStrUploadPath.Equals(".txt")
-                     || tmpStrUploadPath.Equals(".html")
-                     || tmpStrUploadPath.Equals(".htm")
-                     || tmpStrUploadPath.Equals(".php")
-                     || tmpStrUploadPath.Equals(".cgi")
-                     || tmpStrUploadPath.Equals(".jsp")
-                     || tmpStrUploadPath.Equals(".xml")
-                     || tmpStrUploadPath.Equals(".pl")
-                     || tmpStrUploadPath.Equals(".aspx"))
+                    if (extension.Equals(".txt")
+                     || extension.Equals(".html")
+                     || extension.Equals(".htm")
+                     || extension.Equals(".php")
+                     || extension.Equals(".cgi")
+                     || extension.Equals(".jsp")
+                     || extension.Equals(".xml")
+                     || extension.Equals(".pl")
+                     || extension.Equals(".aspx"))
                     {
                         ftp.UseBinary = false;
                     }
@@ -280,7 +279,7 @@ namespace WebBrowser
                     }
                     //ファイルストリーム
                     fileStream = ftp.GetRequestStream();
-                    fileRead = new FileStream(strUploadPath, FileMode.Open, FileAccess.Read);
+                    fileRead = new FileStream(FilePath, FileMode.Open, FileAccess.Read);
                     //ファイルデータ受信バッファ
                     //データは1024byteずつ格納される仕組みとなる
                     byte[] buffer = new byte[1024];
@@ -386,10 +385,10 @@ namespace WebBrowser
                 }
                 else
                 {
-                    string bl = System.IO.Path.GetExtension(UpLoadFile).ToLower();
+                    string extension = System.IO.Path.GetExtension(UpLoadFile).ToLower();
                     for (int j = 0; j < extensions.Length; j++)
                     {
-                        if (bl.Equals(extensions[j].ToLower()))
+                        if (extension.Equals(extensions[j].ToLower()))
                         {
                             IsUpload = true;
                             break;

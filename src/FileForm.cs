@@ -81,17 +81,17 @@ namespace WebBrowser
 		/// Appends to the site's failure text with "/" as the separator. For example, "A" followed
 		/// by "B" gives "A/B".
 		/// </summary>
-		private void SetErrorLog(string SiteID,string str2){
-			string str1 = "";
+		private void SetErrorLog(string SiteID,string message){
+			string log = "";
 			if(LogTable_NG.Contains(SiteID)){
-				str1 = (string)LogTable_NG[SiteID];
+				log = (string)LogTable_NG[SiteID];
 				LogTable_NG.Remove(SiteID);
 			}
-			if(!"".Equals(str1)){
-				str1 += "/";
+			if(!"".Equals(log)){
+				log += "/";
 			}
-			str1 += str2;
-			LogTable_NG[SiteID] = str1;
+			log += message;
+			LogTable_NG[SiteID] = log;
 		}
 
 		private void 終了ToolStripMenuItem1_Click(object sender, System.EventArgs e)
@@ -432,10 +432,10 @@ namespace WebBrowser
 									}
 								}
 								if(IsReplace){
-									FileStream sr = new FileStream(distFileName,System.IO.FileMode.Open, System.IO.FileAccess.Read);
-									byte[] bt = new byte[sr.Length];
-									sr.Read(bt,0,bt.Length);
-									sr.Close();
+									FileStream fs = new FileStream(distFileName,System.IO.FileMode.Open, System.IO.FileAccess.Read);
+									byte[] bt = new byte[fs.Length];
+									fs.Read(bt,0,bt.Length);
+									fs.Close();
 									System.Text.Encoding enc=null;
 									// Shift_JIS is the fallback when detection throws or returns
 									// null. The file is written back in the same encoding it was
@@ -448,7 +448,7 @@ namespace WebBrowser
 									if(enc==null){enc = System.Text.Encoding.GetEncoding("SJIS");}
 
 									System.IO.StreamReader sin = new StreamReader(distFileName,enc);
-									string tmp = sin.ReadToEnd();
+									string text = sin.ReadToEnd();
 									sin.Close();
 									// Rules are applied in order, each on the output of the
 									// previous one. Every occurrence of a key gets the same value,
@@ -457,12 +457,12 @@ namespace WebBrowser
 										string[] strarray = GetStringArray(replace_string[k]);
 										if(strarray!=null&&strarray.Length==2){
 											string dist = GetReplaceValue(strarray[1]);
-											tmp = tmp.Replace(strarray[0],dist);
+											text = text.Replace(strarray[0],dist);
 										}
 									}
 									// Closed even when the write fails or the run is cancelled.
 									using(StreamWriter sw = new System.IO.StreamWriter(distFileName,false,enc)){
-										sw.Write(tmp);
+										sw.Write(text);
 									}
 								}
 							}
@@ -512,10 +512,10 @@ namespace WebBrowser
 									}
 								}
 								if(IsReplace){
-									FileStream sr = new FileStream(distFileName,System.IO.FileMode.Open, System.IO.FileAccess.Read);
-									byte[] bt = new byte[sr.Length];
-									sr.Read(bt,0,bt.Length);
-									sr.Close();
+									FileStream fs = new FileStream(distFileName,System.IO.FileMode.Open, System.IO.FileAccess.Read);
+									byte[] bt = new byte[fs.Length];
+									fs.Read(bt,0,bt.Length);
+									fs.Close();
 									System.Text.Encoding enc=null;
 									enc = System.Text.Encoding.GetEncoding("SJIS");
 									try{
@@ -525,18 +525,18 @@ namespace WebBrowser
 									if(enc==null){enc = System.Text.Encoding.GetEncoding("SJIS");}
 
 									System.IO.StreamReader sin = new StreamReader(distFileName,enc);
-									string tmp = sin.ReadToEnd();
+									string text = sin.ReadToEnd();
 									sin.Close();
 									for(int k = 0; k < replace_string.Length; k++){
 										string[] strarray = GetStringArray(replace_string[k]);
 										if(strarray!=null&&strarray.Length==2){
 											string dist = GetReplaceValue(strarray[1]);
-											tmp = tmp.Replace(strarray[0],dist);
+											text = text.Replace(strarray[0],dist);
 										}
 									}
 									// Closed even when the write fails or the run is cancelled.
 									using(StreamWriter sw = new System.IO.StreamWriter(distFileName,false,enc)){
-										sw.Write(tmp);
+										sw.Write(text);
 									}
 								}
 							}
@@ -581,17 +581,16 @@ namespace WebBrowser
 				if(str==null){
 					return null;
 				}
-				string[] tmp = str.Split('=');
-				string tmp2 = "";
-				for(int i = 1; i < tmp.Length; i++){
+				string[] parts = str.Split('=');
+				string value = "";
+				for(int i = 1; i < parts.Length; i++){
 					if(i>1){
-						tmp2+="=";
+						value+="=";
 					}
-					tmp2 += tmp[i];
+					value += parts[i];
 				}
-				if(tmp!=null&&tmp.Length>=2){
-					string[] retstr = new string[]{tmp[0],tmp2};
-					return retstr;
+				if(parts!=null&&parts.Length>=2){
+					return new string[]{parts[0],value};
 				}
 			}catch(Exception e){
 				MessageBox.Show(e.Message);
@@ -609,25 +608,25 @@ namespace WebBrowser
 				return retstr;
 			}
 
-			string[] tmp = str.Split('\t');
-			if(tmp.Length!=3){
+			string[] parts = str.Split('\t');
+			if(parts.Length!=3){
 				return retstr;
 			}
 			try{
-				if("Replace1".Equals(tmp[0])){
+				if("Replace1".Equals(parts[0])){
 					// The last loaded table is cached per kind and reloaded only when the id
 					// changes.
-					if(!datadataArray_id.Equals(tmp[1]) || datadataArray==null){
-						datadataArray_id = tmp[1];
-						datadataArray = commondataManager.GetDataDataArray(tmp[1]);
+					if(!datadataArray_id.Equals(parts[1]) || datadataArray==null){
+						datadataArray_id = parts[1];
+						datadataArray = commondataManager.GetDataDataArray(parts[1]);
 					}
 					// The column number is offset by 2, so column 0 reads element 2 of the row. A
 					// non-numeric column or an empty table throws, and the catch returns "".
-					int colnumber = Convert.ToInt16(tmp[2]);
+					int colnumber = Convert.ToInt16(parts[2]);
 					int cnt = rnd.Next(datadataArray.Count); 
-					string[] tmparray = (string[])datadataArray[cnt]; 
-					if(tmparray!=null&&colnumber+2<tmparray.Length){
-						retstr = CSVUtil.MOZI_RN(tmparray[colnumber+2]);
+					string[] row = (string[])datadataArray[cnt]; 
+					if(row!=null&&colnumber+2<row.Length){
+						retstr = CSVUtil.MOZI_RN(row[colnumber+2]);
 						if(retstr==null){
 							retstr = "";
 						}
@@ -639,16 +638,16 @@ namespace WebBrowser
 							retstr = ReadFile2(retstr);
 						}
 					}
-				}else if("Replace2".Equals(tmp[0])){
-					if(!datadataArray2_id.Equals(tmp[1]) || datadataArray2==null){
-						datadataArray2_id = tmp[1];
-						datadataArray2=dataManager.GetDataDataArray(tmp[1]);
+				}else if("Replace2".Equals(parts[0])){
+					if(!datadataArray2_id.Equals(parts[1]) || datadataArray2==null){
+						datadataArray2_id = parts[1];
+						datadataArray2=dataManager.GetDataDataArray(parts[1]);
 					}
-					int colnumber = Convert.ToInt16(tmp[2]);
+					int colnumber = Convert.ToInt16(parts[2]);
 					int cnt = rnd.Next(datadataArray2.Count); 
-					string[] tmparray = (string[])datadataArray2[cnt]; 
-					if(tmparray!=null&&colnumber+2<tmparray.Length){
-						retstr = CSVUtil.MOZI_RN(tmparray[colnumber+2]);
+					string[] row = (string[])datadataArray2[cnt]; 
+					if(row!=null&&colnumber+2<row.Length){
+						retstr = CSVUtil.MOZI_RN(row[colnumber+2]);
 						if(retstr==null){
 							retstr = "";
 						}
@@ -695,10 +694,10 @@ namespace WebBrowser
 				FilePath = FilePath.Substring(5,FilePath.Length-5);
 				if(File.Exists(FilePath)){
 
-					FileStream sr = new FileStream(FilePath,System.IO.FileMode.Open, System.IO.FileAccess.Read);
-					byte[] bt = new byte[sr.Length];
-					sr.Read(bt,0,bt.Length);
-					sr.Close();
+					FileStream fs = new FileStream(FilePath,System.IO.FileMode.Open, System.IO.FileAccess.Read);
+					byte[] bt = new byte[fs.Length];
+					fs.Read(bt,0,bt.Length);
+					fs.Close();
 					System.Text.Encoding enc=null;
 					enc = System.Text.Encoding.GetEncoding("SJIS");
 					try{
