@@ -18,7 +18,7 @@ namespace WebBrowser
         /// Supplies configPath, which Program.Main sets. Every path built here starts with
         /// configPath + "data\param\".
         /// </summary>
-        Config config2 = Config.GetInstance();
+        Config config = Config.GetInstance();
         #region ftp_install
         public string SiteName = "";
         public string ftpKind = "";
@@ -65,7 +65,7 @@ namespace WebBrowser
         /// the site's file is missing, and callers that kept the old reference do not see it. The
         /// constructor is public, so separate instances can also exist.
         /// </summary>
-        private static SiteConfig config = new SiteConfig();
+        private static SiteConfig siteConfig = new SiteConfig();
 
         public SiteConfig()
         {
@@ -75,7 +75,7 @@ namespace WebBrowser
         //インスタンス取得
         public static SiteConfig GetInstance()
         {
-            return config;
+            return siteConfig;
         }
         /// <summary>
         /// Rejoins everything after the first '=' so a value that itself contains '=' comes back
@@ -105,7 +105,7 @@ namespace WebBrowser
         {
             try
             {
-                string configPath = config2.configPath + "data";
+                string configPath = config.configPath + "data";
 
                 // Creates data\param on first save; Load and FileCopy do not create it.
                 if (!System.IO.Directory.Exists(configPath+"\\param"))
@@ -179,7 +179,7 @@ namespace WebBrowser
         /// </summary>
         public void Load(string DirName)
         {
-            string configPath = config2.configPath + "data";
+            string configPath = config.configPath + "data";
             System.IO.StreamReader sr = null;
             try
             {
@@ -402,7 +402,7 @@ namespace WebBrowser
         //設定ファイルのコピー
         public void FileCopy(string BaseFile, string NewFile)
         {
-            string configPath = config2.configPath + "data";
+            string configPath = config.configPath + "data";
             // Copies only the encrypted file. File.Copy throws when the target already exists or
             // the source is missing, and nothing here catches it.
             System.IO.File.Copy(configPath + "\\param\\" + BaseFile + "_config.ini.enc", configPath + "\\param\\" + NewFile + "_config.ini.enc");
@@ -441,7 +441,7 @@ namespace WebBrowser
             // Plain text replacement over the whole decrypted file, keys included. For example,
             // replacing "/www" with "/public" changes every occurrence on every line. An empty
             // str1 makes string.Replace throw, and this method catches nothing.
-            string configPath = config2.configPath + "data";
+            string configPath = config.configPath + "data";
             if (System.IO.File.Exists(configPath + "\\param\\" + DirName + "_config.ini.enc"))
             {
                 //復号化処理
@@ -471,7 +471,7 @@ namespace WebBrowser
             {
                 // With no file for this site, the shared instance is swapped for a fresh default
                 // one and nothing is written.
-                config = new SiteConfig();
+                siteConfig = new SiteConfig();
             }
         }
 
