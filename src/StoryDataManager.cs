@@ -73,9 +73,9 @@ namespace WebBrowser
 		/// </summary>
 		public StoryData[] GetStoryDataArray(string StoryID)
 		{
-			// al is filled step by step as rows are parsed. Rows parsed before an exception are
+			// steps is filled step by step as rows are parsed. Rows parsed before an exception are
 			// kept and returned.
-			ArrayList al = new ArrayList();
+			ArrayList steps = new ArrayList();
 			try
 			{
             string dirPath = config.configPath + @"data\st\";
@@ -93,11 +93,11 @@ namespace WebBrowser
 					// Reads the plain file that DecryptFile is expected to leave at path. If no
 					// .enc file existed, whatever plain file is already there is read instead, and
 					// a missing file lands in the inner catch and yields an empty result.
-					ArrayList aa  = CSVUtil.CSVRead(path);
+					ArrayList rows  = CSVUtil.CSVRead(path);
 
-					for(int i=0;i<aa.Count;i++)
+					for(int i=0;i<rows.Count;i++)
 					{
-						String[] cols = (String[])aa[i];
+						String[] cols = (String[])rows[i];
 						// The first cell names the command as "StoryCommand=<name>"; the remaining
 						// cells are key=value pairs in any order. An unknown key is ignored, and a
 						// repeated key keeps its last value.
@@ -159,18 +159,18 @@ namespace WebBrowser
 							{
 								for(int j = 1;j<cols.Length;j++)
 								{
-									String[] kk = cols[j].Split('=');
-									String value = GetValue(kk);
+									String[] pair = cols[j].Split('=');
+									String value = GetValue(pair);
 
-									if("URL".Equals(kk[0]))
+									if("URL".Equals(pair[0]))
 									{
 										URL = value;
 									}
-									else if("TimeStamp".Equals(kk[0]))
+									else if("TimeStamp".Equals(pair[0]))
 									{
 										TimeStamp = value;
 									}
-									else if("FrameCount".Equals(kk[0]))
+									else if("FrameCount".Equals(pair[0]))
 									{
 										try
 										{
@@ -183,11 +183,11 @@ namespace WebBrowser
 										}
 										catch(Exception){}
 									}
-									else if("Title".Equals(kk[0]))
+									else if("Title".Equals(pair[0]))
 									{
 										Title = value;
 									}
-									else if("ScriptErrors".Equals(kk[0]))
+									else if("ScriptErrors".Equals(pair[0]))
 									{
 										ScriptErrors = value;
 									}
@@ -211,7 +211,7 @@ namespace WebBrowser
 								stDataObj.SetScriptErrors(ScriptErrors);
 							}
 
-							al.Add(stDataObj);
+							steps.Add(stDataObj);
 						}
 						else if(s.Length >= 2 && "StoryCommand".Equals(s[0]) && "テキスト".Equals(s[1]))
 						{
@@ -221,54 +221,54 @@ namespace WebBrowser
 							{
 								for(int j = 1;j<cols.Length;j++)
 								{
-									String[] kk = cols[j].Split('=');
-									String value = GetValue(kk);
+									String[] pair = cols[j].Split('=');
+									String value = GetValue(pair);
 
-									if("FrameNumber".Equals(kk[0]))
+									if("FrameNumber".Equals(pair[0]))
 									{
 										FrameNumber = value;
 									}
-									else if("FormNumber".Equals(kk[0]))
+									else if("FormNumber".Equals(pair[0]))
 									{
 										FormNumber = value;
 									}
-									else if("InputNumber".Equals(kk[0]))
+									else if("InputNumber".Equals(pair[0]))
 									{
 										InputNumber = value;
 									}
-									else if("TextAreaNumber".Equals(kk[0]))
+									else if("TextAreaNumber".Equals(pair[0]))
 									{
 										TextAreaNumber = value;
 									}
-									else if("InputName".Equals(kk[0]))
+									else if("InputName".Equals(pair[0]))
 									{
 										InputName = value;
 									}
-									else if("InputValue".Equals(kk[0]))
+									else if("InputValue".Equals(pair[0]))
 									{
 										InputValue = value;
 									}
-									else if("ScriptErrors".Equals(kk[0]))
+									else if("ScriptErrors".Equals(pair[0]))
 									{
 										ScriptErrors = value;
 									}
-									else if("Title".Equals(kk[0]))
+									else if("Title".Equals(pair[0]))
 									{
 										Title = value;
 									}
-									else if("Tuika".Equals(kk[0]))
+									else if("Tuika".Equals(pair[0]))
 									{
 										Tuika = value;
 									}
-									else if("BRMode".Equals(kk[0]))
+									else if("BRMode".Equals(pair[0]))
 									{
 										BRMode = value;
 									}
-									else if("MaxLength".Equals(kk[0]))
+									else if("MaxLength".Equals(pair[0]))
 									{
 										MaxLength = value;
 									}
-									else if("JavaScriptMethod".Equals(kk[0]))
+									else if("JavaScriptMethod".Equals(pair[0]))
 									{
 										JavaScriptMethod = value;
 									}
@@ -304,7 +304,7 @@ namespace WebBrowser
 							stDataObj.SetInputValue(InputValue);
 							stDataObj.SetMaxLength(MaxLength);
 
-							al.Add(stDataObj);
+							steps.Add(stDataObj);
 						}
 						else if(s.Length >= 2 && "StoryCommand".Equals(s[0]) && "チェックボックス".Equals(s[1]))
 						{
@@ -314,38 +314,38 @@ namespace WebBrowser
 							{
 								for(int j = 1;j<cols.Length;j++)
 								{
-									String[] kk = cols[j].Split('=');
-									String value = GetValue(kk);
+									String[] pair = cols[j].Split('=');
+									String value = GetValue(pair);
 
-									if("FrameNumber".Equals(kk[0]))
+									if("FrameNumber".Equals(pair[0]))
 									{
 										FrameNumber = value;
 									}
-									else if("FormNumber".Equals(kk[0]))
+									else if("FormNumber".Equals(pair[0]))
 									{
 										FormNumber = value;
 									}
-									else if("InputNumber".Equals(kk[0]))
+									else if("InputNumber".Equals(pair[0]))
 									{
 										InputNumber = value;
 									}
-									else if("CheckBoxName".Equals(kk[0]))
+									else if("CheckBoxName".Equals(pair[0]))
 									{
 										CheckBoxName = value;
 									}
-									else if("CheckBoxItemNumber".Equals(kk[0]))
+									else if("CheckBoxItemNumber".Equals(pair[0]))
 									{
 										CheckBoxItemNumber = value;
 									}
-									else if("ScriptErrors".Equals(kk[0]))
+									else if("ScriptErrors".Equals(pair[0]))
 									{
 										ScriptErrors = value;
 									}
-									else if("Title".Equals(kk[0]))
+									else if("Title".Equals(pair[0]))
 									{
 										Title = value;
 									}
-									else if("JavaScriptMethod".Equals(kk[0]))
+									else if("JavaScriptMethod".Equals(pair[0]))
 									{
 										JavaScriptMethod = value;
 									}
@@ -371,7 +371,7 @@ namespace WebBrowser
 								stDataObj.SetInputNumber(InputNumber);
 							}
 
-							al.Add(stDataObj);
+							steps.Add(stDataObj);
 						}
 						else if(s.Length >= 2 && "StoryCommand".Equals(s[0]) && "ラジオボタン".Equals(s[1]))
 						{
@@ -381,38 +381,38 @@ namespace WebBrowser
 							{
 								for(int j = 1;j<cols.Length;j++)
 								{
-									String[] kk = cols[j].Split('=');
-									String value = GetValue(kk);
+									String[] pair = cols[j].Split('=');
+									String value = GetValue(pair);
 
-									if("FrameNumber".Equals(kk[0]))
+									if("FrameNumber".Equals(pair[0]))
 									{
 										FrameNumber = value;
 									}
-									else if("FormNumber".Equals(kk[0]))
+									else if("FormNumber".Equals(pair[0]))
 									{
 										FormNumber = value;
 									}
-									else if("InputNumber".Equals(kk[0]))
+									else if("InputNumber".Equals(pair[0]))
 									{
 										InputNumber = value;
 									}
-									else if("RadioButtonName".Equals(kk[0]))
+									else if("RadioButtonName".Equals(pair[0]))
 									{
 										RadioButtonName = value;
 									}
-									else if("RadioButtonItemNumber".Equals(kk[0]))
+									else if("RadioButtonItemNumber".Equals(pair[0]))
 									{
 										RadioButtonItemNumber = value;
 									}
-									else if("ScriptErrors".Equals(kk[0]))
+									else if("ScriptErrors".Equals(pair[0]))
 									{
 										ScriptErrors = value;
 									}
-									else if("Title".Equals(kk[0]))
+									else if("Title".Equals(pair[0]))
 									{
 										Title = value;
 									}
-									else if("JavaScriptMethod".Equals(kk[0]))
+									else if("JavaScriptMethod".Equals(pair[0]))
 									{
 										JavaScriptMethod = value;
 									}	
@@ -437,7 +437,7 @@ namespace WebBrowser
 								stDataObj.SetInputNumber(InputNumber);
 							}
 
-							al.Add(stDataObj);
+							steps.Add(stDataObj);
 						}
 						else if(s.Length >= 2 && "StoryCommand".Equals(s[0]) && "セレクト".Equals(s[1]))
 						{
@@ -447,38 +447,38 @@ namespace WebBrowser
 							{
 								for(int j = 1;j<cols.Length;j++)
 								{
-									String[] kk = cols[j].Split('=');
-									String value = GetValue(kk);
+									String[] pair = cols[j].Split('=');
+									String value = GetValue(pair);
 
-									if("FrameNumber".Equals(kk[0]))
+									if("FrameNumber".Equals(pair[0]))
 									{
 										FrameNumber = value;
 									}
-									else if("FormNumber".Equals(kk[0]))
+									else if("FormNumber".Equals(pair[0]))
 									{
 										FormNumber = value;
 									}
-									else if("SelectNumber".Equals(kk[0]))
+									else if("SelectNumber".Equals(pair[0]))
 									{
 										SelectNumber = value;
 									}
-									else if("SelectName".Equals(kk[0]))
+									else if("SelectName".Equals(pair[0]))
 									{
 										SelectName = value;
 									}
-									else if("SelectItemNumber".Equals(kk[0]))
+									else if("SelectItemNumber".Equals(pair[0]))
 									{
 										SelectItemNumber = value;
 									}
-									else if("ScriptErrors".Equals(kk[0]))
+									else if("ScriptErrors".Equals(pair[0]))
 									{
 										ScriptErrors = value;
 									}
-									else if("Title".Equals(kk[0]))
+									else if("Title".Equals(pair[0]))
 									{
 										Title = value;
 									}
-									else if("JavaScriptMethod".Equals(kk[0]))
+									else if("JavaScriptMethod".Equals(pair[0]))
 									{
 										JavaScriptMethod = value;
 									}	
@@ -507,7 +507,7 @@ namespace WebBrowser
 								stDataObj.SetSelectItemNumber(SelectItemNumber);
 							}
 
-							al.Add(stDataObj);
+							steps.Add(stDataObj);
 						}
 						else if(s.Length >= 2 && "StoryCommand".Equals(s[0]) && "ボタン・送信".Equals(s[1]))
 						{
@@ -517,34 +517,34 @@ namespace WebBrowser
 							{
 								for(int j = 1;j<cols.Length;j++)
 								{
-									String[] kk = cols[j].Split('=');
-									String value = GetValue(kk);
+									String[] pair = cols[j].Split('=');
+									String value = GetValue(pair);
 
-									if("FrameNumber".Equals(kk[0]))
+									if("FrameNumber".Equals(pair[0]))
 									{
 										FrameNumber = value;
 									}
-									else if("FormNumber".Equals(kk[0]))
+									else if("FormNumber".Equals(pair[0]))
 									{
 										FormNumber = value;
 									}
-									else if("FrameCount".Equals(kk[0]))
+									else if("FrameCount".Equals(pair[0]))
 									{
 										FrameCount = value;
 									}
-									else if("InputNumber".Equals(kk[0]))
+									else if("InputNumber".Equals(pair[0]))
 									{
 										InputNumber = value;
 									}
-									else if("ButtonName".Equals(kk[0]))
+									else if("ButtonName".Equals(pair[0]))
 									{
 										ButtonName = value;
 									}
-									else if("ScriptErrors".Equals(kk[0]))
+									else if("ScriptErrors".Equals(pair[0]))
 									{
 										ScriptErrors = value;
 									}
-									else if("Title".Equals(kk[0]))
+									else if("Title".Equals(pair[0]))
 									{
 										Title = value;
 									}
@@ -576,7 +576,7 @@ namespace WebBrowser
 								stDataObj.SetFormNumber(FormNumber);
 							}
 
-							al.Add(stDataObj);
+							steps.Add(stDataObj);
 						}
 						else if(s.Length >= 2 && "StoryCommand".Equals(s[0]) && "待ち時間".Equals(s[1]))
 						{
@@ -586,18 +586,18 @@ namespace WebBrowser
 							{
 								for(int j = 1;j<cols.Length;j++)
 								{
-									String[] kk = cols[j].Split('=');
-									String value = GetValue(kk);
+									String[] pair = cols[j].Split('=');
+									String value = GetValue(pair);
 
-									if("SleepTime".Equals(kk[0]))
+									if("SleepTime".Equals(pair[0]))
 									{
 										SleepTime = value;
 									}
-									else if("SleepTimeMode".Equals(kk[0]))
+									else if("SleepTimeMode".Equals(pair[0]))
 									{
 										SleepTimeMode = value;
 									}
-									else if("Title".Equals(kk[0]))
+									else if("Title".Equals(pair[0]))
 									{
 										Title = value;
 									}
@@ -609,7 +609,7 @@ namespace WebBrowser
 							stDataObj.SetSleepTimeMode(SleepTimeMode);
 							stDataObj.SetTitle(Title);
 
-							al.Add(stDataObj);
+							steps.Add(stDataObj);
 						}
 						else if(s.Length >= 2 && "StoryCommand".Equals(s[0]) && "手動ﾎﾞﾀﾝ・送信".Equals(s[1]))
 						{
@@ -619,10 +619,10 @@ namespace WebBrowser
 							{
 								for(int j = 1;j<cols.Length;j++)
 								{
-									String[] kk = cols[j].Split('=');
-									String value = GetValue(kk);
+									String[] pair = cols[j].Split('=');
+									String value = GetValue(pair);
 
-									if("Title".Equals(kk[0]))
+									if("Title".Equals(pair[0]))
 									{
 										Title = value;
 									}
@@ -632,7 +632,7 @@ namespace WebBrowser
 							stDataObj.SetMethod(Method);
 							stDataObj.SetTitle(Title);
 
-							al.Add(stDataObj);
+							steps.Add(stDataObj);
 						}
 						else if(s.Length >= 2 && "StoryCommand".Equals(s[0]) && "フォーカス".Equals(s[1]))
 						{
@@ -642,30 +642,30 @@ namespace WebBrowser
 							{
 								for(int j = 1;j<cols.Length;j++)
 								{
-									String[] kk = cols[j].Split('=');
-									String value = GetValue(kk);
+									String[] pair = cols[j].Split('=');
+									String value = GetValue(pair);
 
-									if("FrameNumber".Equals(kk[0]))
+									if("FrameNumber".Equals(pair[0]))
 									{
 										FrameNumber = value;
 									}
-									else if("FormNumber".Equals(kk[0]))
+									else if("FormNumber".Equals(pair[0]))
 									{
 										FormNumber = value;
 									}
-									else if("InputNumber".Equals(kk[0]))
+									else if("InputNumber".Equals(pair[0]))
 									{
 										InputNumber = value;
 									}
-									else if("InputName".Equals(kk[0]))
+									else if("InputName".Equals(pair[0]))
 									{
 										InputName = value;
 									}
-									else if("ScriptErrors".Equals(kk[0]))
+									else if("ScriptErrors".Equals(pair[0]))
 									{
 										ScriptErrors = value;
 									}
-									else if("Title".Equals(kk[0]))
+									else if("Title".Equals(pair[0]))
 									{
 										Title = value;
 									}
@@ -692,7 +692,7 @@ namespace WebBrowser
 								stDataObj.SetFormNumber(FormNumber);
 							}
 
-							al.Add(stDataObj);
+							steps.Add(stDataObj);
 						}
 						else if(s.Length >= 2 && "StoryCommand".Equals(s[0]) && "一時停止".Equals(s[1]))
 						{
@@ -702,10 +702,10 @@ namespace WebBrowser
 							{
 								for(int j = 1;j<cols.Length;j++)
 								{
-									String[] kk = cols[j].Split('=');
-									String value = GetValue(kk);
+									String[] pair = cols[j].Split('=');
+									String value = GetValue(pair);
 
-									if("Title".Equals(kk[0]))
+									if("Title".Equals(pair[0]))
 									{
 										Title = value;
 									}
@@ -715,7 +715,7 @@ namespace WebBrowser
 							stDataObj.SetMethod(Method);
 							stDataObj.SetTitle(Title);
 
-							al.Add(stDataObj);
+							steps.Add(stDataObj);
 						}
 						else if(s.Length >= 2 && "StoryCommand".Equals(s[0]) && "メッセージ".Equals(s[1]))
 						{
@@ -725,14 +725,14 @@ namespace WebBrowser
 							{
 								for(int j = 1;j<cols.Length;j++)
 								{
-									String[] kk = cols[j].Split('=');
-									String value = GetValue(kk);
+									String[] pair = cols[j].Split('=');
+									String value = GetValue(pair);
 
-									if("Title".Equals(kk[0]))
+									if("Title".Equals(pair[0]))
 									{
 										Title = value;
 									}
-									else if("Msg".Equals(kk[0]))
+									else if("Msg".Equals(pair[0]))
 									{
 										Msg = value;
 									}
@@ -743,7 +743,7 @@ namespace WebBrowser
 							stDataObj.SetTitle(Title);
 							stDataObj.SetMsg(Msg);
 
-							al.Add(stDataObj);
+							steps.Add(stDataObj);
 						}
 						else if(s.Length >= 2 && "StoryCommand".Equals(s[0]) && "文字切取".Equals(s[1]))
 						{
@@ -753,42 +753,42 @@ namespace WebBrowser
 							{
 								for(int j = 1;j<cols.Length;j++)
 								{
-									String[] kk = cols[j].Split('=');
-									String value = GetValue(kk);
+									String[] pair = cols[j].Split('=');
+									String value = GetValue(pair);
 
-									if("Title".Equals(kk[0]))
+									if("Title".Equals(pair[0]))
 									{
 										Title = value;
 									}
-									else if("InputName".Equals(kk[0]))
+									else if("InputName".Equals(pair[0]))
 									{
 										InputName = value;
 									}
-									else if("StartString".Equals(kk[0]))
+									else if("StartString".Equals(pair[0]))
 									{
 										StartString = value;
 									}
-									else if("EndString".Equals(kk[0]))
+									else if("EndString".Equals(pair[0]))
 									{
 										EndString = value;
 									}
-									else if("CutMode".Equals(kk[0]))
+									else if("CutMode".Equals(pair[0]))
 									{
 										CutMode = value;
 									}
-									else if("BRMode".Equals(kk[0]))
+									else if("BRMode".Equals(pair[0]))
 									{
 										BRMode = value;
 									}
-									else if("LinkMode".Equals(kk[0]))
+									else if("LinkMode".Equals(pair[0]))
 									{
 										LinkMode = value;
 									}
-									else if("Add1String".Equals(kk[0]))
+									else if("Add1String".Equals(pair[0]))
 									{
 										Add1String = value;
 									}
-									else if("Add2String".Equals(kk[0]))
+									else if("Add2String".Equals(pair[0]))
 									{
 										Add2String = value;
 									}
@@ -806,7 +806,7 @@ namespace WebBrowser
 							stDataObj.SetBRMode(BRMode);
 							stDataObj.SetLinkMode(LinkMode);
 
-							al.Add(stDataObj);
+							steps.Add(stDataObj);
 						}
 						else if(s.Length >= 2 && "StoryCommand".Equals(s[0]) && "文字置換".Equals(s[1]))
 						{
@@ -816,26 +816,26 @@ namespace WebBrowser
 							{
 								for(int j = 1;j<cols.Length;j++)
 								{
-									String[] kk = cols[j].Split('=');
-									String value = GetValue(kk);
+									String[] pair = cols[j].Split('=');
+									String value = GetValue(pair);
 
-									if("Title".Equals(kk[0]))
+									if("Title".Equals(pair[0]))
 									{
 										Title = value;
 									}
-									else if("InputValue".Equals(kk[0]))
+									else if("InputValue".Equals(pair[0]))
 									{
 										InputValue = value;
 									}
-									else if("StartString".Equals(kk[0]))
+									else if("StartString".Equals(pair[0]))
 									{
 										StartString = value;
 									}
-									else if("EndString".Equals(kk[0]))
+									else if("EndString".Equals(pair[0]))
 									{
 										EndString = value;
 									}
-									else if("InputName".Equals(kk[0]))
+									else if("InputName".Equals(pair[0]))
 									{
 										InputName = value;
 									}
@@ -849,7 +849,7 @@ namespace WebBrowser
 							stDataObj.SetEndString(EndString);
 							stDataObj.SetInputValue(InputValue);
 
-							al.Add(stDataObj);
+							steps.Add(stDataObj);
 						}
 						else if(s.Length >= 2 && "StoryCommand".Equals(s[0]) && "文字結合".Equals(s[1]))
 						{
@@ -859,22 +859,22 @@ namespace WebBrowser
 							{
 								for(int j = 1;j<cols.Length;j++)
 								{
-									String[] kk = cols[j].Split('=');
-									String value = GetValue(kk);
+									String[] pair = cols[j].Split('=');
+									String value = GetValue(pair);
 
-									if("Title".Equals(kk[0]))
+									if("Title".Equals(pair[0]))
 									{
 										Title = value;
 									}
-									else if("StartString".Equals(kk[0]))
+									else if("StartString".Equals(pair[0]))
 									{
 										StartString = value;
 									}
-									else if("EndString".Equals(kk[0]))
+									else if("EndString".Equals(pair[0]))
 									{
 										EndString = value;
 									}
-									else if("InputName".Equals(kk[0]))
+									else if("InputName".Equals(pair[0]))
 									{
 										InputName = value;
 									}
@@ -887,7 +887,7 @@ namespace WebBrowser
 							stDataObj.SetStartString(StartString);
 							stDataObj.SetEndString(EndString);
 
-							al.Add(stDataObj);
+							steps.Add(stDataObj);
 						}
 						else if(s.Length >= 2 && "StoryCommand".Equals(s[0]) && "ログ出力".Equals(s[1]))
 						{
@@ -897,30 +897,30 @@ namespace WebBrowser
 							{
 								for(int j = 1;j<cols.Length;j++)
 								{
-									String[] kk = cols[j].Split('=');
-									String value = GetValue(kk);
+									String[] pair = cols[j].Split('=');
+									String value = GetValue(pair);
 
-									if("Title".Equals(kk[0]))
+									if("Title".Equals(pair[0]))
 									{
 										Title = value;
 									}
-									else if("IncludeString".Equals(kk[0]))
+									else if("IncludeString".Equals(pair[0]))
 									{
 										IncludeString = value;
 									}
-									else if("StartString".Equals(kk[0]))
+									else if("StartString".Equals(pair[0]))
 									{
 										StartString = value;
 									}
-									else if("EndString".Equals(kk[0]))
+									else if("EndString".Equals(pair[0]))
 									{
 										EndString = value;
 									}
-									else if("InputName".Equals(kk[0]))
+									else if("InputName".Equals(pair[0]))
 									{
 										InputName = value;
 									}
-									else if("FileName".Equals(kk[0]))
+									else if("FileName".Equals(pair[0]))
 									{
 										FileName = value;
 									}
@@ -935,7 +935,7 @@ namespace WebBrowser
 							stDataObj.SetIncludeString(IncludeString);
 							stDataObj.SetFileName(FileName);
 
-							al.Add(stDataObj);
+							steps.Add(stDataObj);
 						}
 						else if(s.Length >= 2 && "StoryCommand".Equals(s[0]) && "JavaScript".Equals(s[1]))
 						{
@@ -945,18 +945,18 @@ namespace WebBrowser
 							{
 								for(int j = 1;j<cols.Length;j++)
 								{
-									String[] kk = cols[j].Split('=');
-									String value = GetValue(kk);
+									String[] pair = cols[j].Split('=');
+									String value = GetValue(pair);
 
-									if("Title".Equals(kk[0]))
+									if("Title".Equals(pair[0]))
 									{
 										Title = value;
 									}
-									else if("JavaScriptMethod".Equals(kk[0]))
+									else if("JavaScriptMethod".Equals(pair[0]))
 									{
 										JavaScriptMethod = value;
 									}
-									else if("JavaScriptParam".Equals(kk[0]))
+									else if("JavaScriptParam".Equals(pair[0]))
 									{
 										JavaScriptParam = value;
 									}
@@ -967,7 +967,7 @@ namespace WebBrowser
 							stDataObj.SetJavaScriptMothod(JavaScriptMethod);
 							stDataObj.SetJavaScriptParam(JavaScriptParam);
 
-							al.Add(stDataObj);
+							steps.Add(stDataObj);
 						}
 						else if(s.Length >= 2 && "StoryCommand".Equals(s[0]) && "HTML属性".Equals(s[1]))
 						{
@@ -977,22 +977,22 @@ namespace WebBrowser
 							{
 								for(int j = 1;j<cols.Length;j++)
 								{
-									String[] kk = cols[j].Split('=');
-									String value = GetValue(kk);
+									String[] pair = cols[j].Split('=');
+									String value = GetValue(pair);
 
-									if("Title".Equals(kk[0]))
+									if("Title".Equals(pair[0]))
 									{
 										Title = value;
 									}
-									else if("InputName".Equals(kk[0]))
+									else if("InputName".Equals(pair[0]))
 									{
 										InputName = value;
 									}
-									else if("InputValue".Equals(kk[0]))
+									else if("InputValue".Equals(pair[0]))
 									{
 										InputValue = value;
 									}
-									else if("FormNumber".Equals(kk[0]))
+									else if("FormNumber".Equals(pair[0]))
 									{
 										FormNumber = value;
 									}
@@ -1009,7 +1009,7 @@ namespace WebBrowser
 								stDataObj.SetFormNumber(FormNumber);
 							}
 
-							al.Add(stDataObj);
+							steps.Add(stDataObj);
 						}
 						else if(s.Length >= 2 && "StoryCommand".Equals(s[0]) && "特殊タグ".Equals(s[1]))
 						{
@@ -1019,26 +1019,26 @@ namespace WebBrowser
 							{
 								for(int j = 1;j<cols.Length;j++)
 								{
-									String[] kk = cols[j].Split('=');
-									String value = GetValue(kk);
+									String[] pair = cols[j].Split('=');
+									String value = GetValue(pair);
 
-									if("Title".Equals(kk[0]))
+									if("Title".Equals(pair[0]))
 									{
 										Title = value;
 									}
-									else if("InputName".Equals(kk[0]))
+									else if("InputName".Equals(pair[0]))
 									{
 										InputName = value;
 									}
-									else if("InputValue".Equals(kk[0]))
+									else if("InputValue".Equals(pair[0]))
 									{
 										InputValue = value;
 									}
-									else if("InputNumber".Equals(kk[0]))
+									else if("InputNumber".Equals(pair[0]))
 									{
 										InputNumber = value;
 									}
-									else if("FormNumber".Equals(kk[0]))
+									else if("FormNumber".Equals(pair[0]))
 									{
 										FormNumber = value;
 									}
@@ -1060,7 +1060,7 @@ namespace WebBrowser
 								stDataObj.SetFormNumber(FormNumber);
 							}
 
-							al.Add(stDataObj);
+							steps.Add(stDataObj);
 						}
 						else if(s.Length >= 2 && "StoryCommand".Equals(s[0]) && "条件分岐".Equals(s[1]))
 						{
@@ -1070,26 +1070,26 @@ namespace WebBrowser
 							{
 								for(int j = 1;j<cols.Length;j++)
 								{
-									String[] kk = cols[j].Split('=');
-									String value = GetValue(kk);
+									String[] pair = cols[j].Split('=');
+									String value = GetValue(pair);
 
-									if("Title".Equals(kk[0]))
+									if("Title".Equals(pair[0]))
 									{
 										Title = value;
 									}
-									else if("InputName".Equals(kk[0]))
+									else if("InputName".Equals(pair[0]))
 									{
 										InputName = value;
 									}
-									else if("InputValue".Equals(kk[0]))
+									else if("InputValue".Equals(pair[0]))
 									{
 										InputValue = value;
 									}
-									else if("NO1".Equals(kk[0]))
+									else if("NO1".Equals(pair[0]))
 									{
 										NO1 = value;
 									}
-									else if("NO2".Equals(kk[0]))
+									else if("NO2".Equals(pair[0]))
 									{
 										NO2 = value;
 									}
@@ -1103,7 +1103,7 @@ namespace WebBrowser
 							stDataObj.SetNO1(NO1);
 							stDataObj.SetNO2(NO2);
 
-							al.Add(stDataObj);
+							steps.Add(stDataObj);
 						}
 					}
 				}
@@ -1129,7 +1129,7 @@ namespace WebBrowser
 			// Only recognised commands become entries. Unknown command names, header rows and rows
 			// without "=" in the first cell add nothing, so the result can be shorter than the
 			// number of file rows, and it is empty after any error.
-			StoryData[] stDataArray = (StoryData[])al.ToArray(typeof(StoryData));
+			StoryData[] stDataArray = (StoryData[])steps.ToArray(typeof(StoryData));
 			return stDataArray;
 		}
 
