@@ -53,14 +53,14 @@ namespace WebBrowser
                                 Random random = new Random();
                                 // A new Random is created on each call, and it is seeded from the
                                 // clock.
-                                int num = random.Next(3);
-                                if (num == 0)
+                                int clip = random.Next(3);
+                                if (clip == 0)
                                 {
                                     this.stream = this.assembly.GetManifestResourceStream("WebBrowser.end.wav");
                                 }
                                 else
                                 {
-                                    if (num == 1)
+                                    if (clip == 1)
                                     {
                                         this.stream = this.assembly.GetManifestResourceStream("WebBrowser.matane.wav");
                                     }
@@ -85,10 +85,10 @@ namespace WebBrowser
                                         // hours 13 to 23 pick another.
                                         DateTime now = DateTime.Now;
                                         int hour = now.Hour;
-                                        Random random2 = new Random();
+                                        Random random = new Random();
                                         // Next(2) returns 0 or 1.
-                                        int num2 = random2.Next(2);
-                                        if (num2 == 0)
+                                        int clip = random.Next(2);
+                                        if (clip == 0)
                                         {
                                             if (hour <= 0 || hour > 12)
                                             {
