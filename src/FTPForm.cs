@@ -460,13 +460,13 @@ namespace WebBrowser
 				// error text.
 				for (int i=0; i < ftpDatas.Length; i++)
 				{
-					FTPData fd1 = ftpDatas[i];
-					if(fd1 == null)
+					FTPData fd = ftpDatas[i];
+					if(fd == null)
 					{
 						break;
 					}
-					string SiteID      = fd1.GetSiteID();
-					string SiteName    = fd1.GetSiteName();
+					string SiteID      = fd.GetSiteID();
+					string SiteName    = fd.GetSiteName();
 
 					string time_str  = (string) LogTable_Time[SiteID];
 					string error_str = (string) LogTable_NG[SiteID];

@@ -41,10 +41,10 @@ namespace WebBrowser
 		private CommonDataManager commondataManager = CommonDataManager.GetInstance();
 
 		private Random rnd = new System.Random();
-		private System.Collections.ArrayList datadataArray = null;
-		private System.Collections.ArrayList datadataArray2 = null;
-		private string datadataArray_id = "";
-		private string datadataArray2_id = "";
+		private System.Collections.ArrayList commonDataDataArray = null;
+		private System.Collections.ArrayList dataDataArray = null;
+		private string commonDataDataArray_id = "";
+		private string dataDataArray_id = "";
 
 		private System.ComponentModel.IContainer components = null;
 		private System.Windows.Forms.GroupBox groupBox1;
@@ -616,15 +616,15 @@ namespace WebBrowser
 				if("Replace1".Equals(parts[0])){
 					// The last loaded table is cached per kind and reloaded only when the id
 					// changes.
-					if(!datadataArray_id.Equals(parts[1]) || datadataArray==null){
-						datadataArray_id = parts[1];
-						datadataArray = commondataManager.GetDataDataArray(parts[1]);
+					if(!commonDataDataArray_id.Equals(parts[1]) || commonDataDataArray==null){
+						commonDataDataArray_id = parts[1];
+						commonDataDataArray = commondataManager.GetDataDataArray(parts[1]);
 					}
 					// The column number is offset by 2, so column 0 reads element 2 of the row. A
 					// non-numeric column or an empty table throws, and the catch returns "".
 					int colnumber = Convert.ToInt16(parts[2]);
-					int cnt = rnd.Next(datadataArray.Count); 
-					string[] row = (string[])datadataArray[cnt]; 
+					int cnt = rnd.Next(commonDataDataArray.Count); 
+					string[] row = (string[])commonDataDataArray[cnt]; 
 					if(row!=null&&colnumber+2<row.Length){
 						retstr = CSVUtil.MOZI_RN(row[colnumber+2]);
 						if(retstr==null){
@@ -639,13 +639,13 @@ namespace WebBrowser
 						}
 					}
 				}else if("Replace2".Equals(parts[0])){
-					if(!datadataArray2_id.Equals(parts[1]) || datadataArray2==null){
-						datadataArray2_id = parts[1];
-						datadataArray2=dataManager.GetDataDataArray(parts[1]);
+					if(!dataDataArray_id.Equals(parts[1]) || dataDataArray==null){
+						dataDataArray_id = parts[1];
+						dataDataArray=dataManager.GetDataDataArray(parts[1]);
 					}
 					int colnumber = Convert.ToInt16(parts[2]);
-					int cnt = rnd.Next(datadataArray2.Count); 
-					string[] row = (string[])datadataArray2[cnt]; 
+					int cnt = rnd.Next(dataDataArray.Count); 
+					string[] row = (string[])dataDataArray[cnt]; 
 					if(row!=null&&colnumber+2<row.Length){
 						retstr = CSVUtil.MOZI_RN(row[colnumber+2]);
 						if(retstr==null){
